@@ -1,0 +1,341 @@
+using UnityEngine;
+using System;
+using System.Text;
+using System.Net.Sockets;
+using Network;
+
+public class LoDPacketParser : PacketParser
+{
+	public LoDPacketParser(uint timeOut)	: base(timeOut)
+	{
+	}
+
+	public override bool Process(int receivedLength)
+	{
+		m_recvByte += receivedLength;
+
+		if (0 == m_packetSize)
+		{
+			int HeaderSize = LoDPacketHeader.HeaderSize;
+			if (HeaderSize > m_recvByte)
+				return true;
+
+			LoDPacketHeader header = new LoDPacketHeader();
+			header.DerializeHeader(base.m_recvStream);
+			Debug.Log("PacketSize : " + header.size);
+			
+			m_packetSize = header.size + 4;
+
+			if(HeaderSize > m_packetSize || 8192 < m_packetSize)
+				return false;
+		}
+
+		if (0 == m_recvByte && 0 == m_packetSize)
+			return true;
+				
+		if (m_recvByte >= m_packetSize)
+		{
+			bool bResult = false;
+
+			if (null != base.PacketProcessor)
+			{
+				bResult = base.PacketProcessor.OnPacket(base.m_recvStream, m_packetSize);
+			}
+			else
+			{
+				Debug.Log("PacketProcessor isn't exist..!");
+			}
+							
+			m_recvByte -= m_packetSize;
+			if (m_recvByte > 0)
+				System.Buffer.BlockCopy(base.m_recvStream, m_packetSize, m_recvStream, 0, m_recvByte);
+
+			m_packetSize = 0;
+			
+			m_lastRecvCompletePKTTime = System.Environment.TickCount;
+			return bResult;
+		}
+		else
+		{
+			if (m_lastRecvCompletePKTTime + m_recvCompletePKTTimeout < System.Environment.TickCount)
+			{
+				return false;
+			}
+		}
+		
+		return true;
+	}
+}
+public class LoDPacketProcessor : IPacketProcessor
+{
+	Main m_main;
+
+	GameObject m_rankingBoardObject;
+
+    public LoDPacketProcessor(Main main)
+    {
+		m_main = main;
+    }
+	
+	public bool OnPacket(byte[] stream, int packetSize)
+	{
+		byte[] headerStream = new byte[LoDPacketHeader.HeaderSize];
+		System.Buffer.BlockCopy(stream, 0, headerStream, 0, LoDPacketHeader.HeaderSize);
+		
+		LoDPacketHeader header = new LoDPacketHeader();
+		header.DerializeHeader(headerStream);
+		
+		int size = packetSize - LoDPacketHeader.HeaderSize;
+		byte[] payload = new byte[size];
+		System.Buffer.BlockCopy(stream, LoDPacketHeader.HeaderSize, payload, 0, size);
+		Weldato.Security.RC4DeCode(payload, 0, size, header.cipherKey);
+			   	
+		Int16 packetID = BitConverter.ToInt16(payload, 0);
+		Debug.Log("Packet Received.. ID : " + packetID);
+
+		switch (packetID)
+		{
+		case -9002:
+			OnReceiveConfirmFail();
+			break;
+		case 9002:
+			OnReceiveConfirm();
+			break;
+		case 90:
+			OnReceiveGetPrimary(payload);
+			break;
+		case 10100:
+			OnReceiveCheckPaySuccess(payload);
+			break;
+		case -10100:
+			OnReceiveCheckPayFailed(payload);
+			break;
+		case 2012:
+			OnReceiveGetCubicSuccess(payload);
+			break;
+		case -2012:
+			OnReceiveGetCubicFail(payload);
+			break;
+		case 2022:
+			OnReceiveSetCubicSuccess(payload);
+			break;
+		case -2022:
+			OnReceiveSetCubicFail(payload);
+			break;
+		
+		case 1011:
+			OnReceiveRanking(payload);
+			break;
+		case -1011:
+			OnReceiveRankingFail(payload);
+			break;
+		case 1001:
+			OnReceiveSetRanking();
+			break;
+		case -1001:
+			OnReceiveSetRankingFail();
+			break;
+		case 2003:
+			OnReceiveBuyItem();
+			break;
+		case -2003:
+			OnReceiveBuyItemFail();
+			break;
+		default:
+			break;
+			
+		}
+		
+		return true;
+	}
+	
+	public void OnReceiveRanking(byte[] data)
+	{
+		Debug.Log("Success GetRanking");
+		SC_AcquireRank packet = new SC_AcquireRank();
+		packet.Derialize(data);
+		
+		m_main.Client.GameServer.Disconnect();
+
+		if (null == m_rankingBoardObject)
+		{
+			GameObject ready = ResourceManager.Instance.RetrieveUI("RankingBoard");
+			m_rankingBoardObject = GameObject.Instantiate(ready) as GameObject;
+			GameObject hud = GameObject.Find("HUD");
+			Vector3 pos = m_rankingBoardObject.transform.localPosition;
+			m_rankingBoardObject.transform.parent = hud.transform;
+			m_rankingBoardObject.transform.localPosition = pos;
+			m_rankingBoardObject.transform.localScale = Vector3.one;
+		}
+		
+		RankingBoard rankingBoard = m_rankingBoardObject.GetComponent<RankingBoard>();
+		rankingBoard.SetRanking(packet.totalCount, packet.resultList);
+		rankingBoard.PageRequester = m_main.SendRequestRank;
+		
+	}
+	
+	public void OnReceiveRankingFail(byte[] data)
+	{
+		Debug.Log("Fail GetRanking");
+		m_main.Client.GameServer.Disconnect();
+		
+	}
+	
+	public void OnReceiveSetRanking()
+	{
+		Debug.Log("Success SetRanking");
+		m_main.Client.GameServer.Disconnect();
+	}
+	
+	public void OnReceiveSetRankingFail()
+	{
+		Debug.Log("Fail SetRanking");
+		m_main.Client.GameServer.Disconnect();
+	}
+	
+	public void OnReceiveBuyItem()
+	{
+		Debug.Log("Success BuyItem");
+		m_main.Client.GameServer.Disconnect();
+	}
+	
+	public void OnReceiveBuyItemFail()
+	{
+		Debug.Log("Fail BuyItem");
+		m_main.Client.GameServer.Disconnect();
+	}
+
+	public void OnReceiveConfirm()
+	{
+		Debug.Log("Success Confirm");
+
+		m_main.SendGetPrimary();
+	}
+
+	public void OnReceiveConfirmFail()
+	{
+		Debug.Log("Fail Confirm");
+		
+		m_main.Client.GameServer.Disconnect();
+	}
+
+	public void OnReceiveGetPrimary(byte[] data)
+	{
+		SC_GetPrimary sc_getprimary = new SC_GetPrimary();
+		sc_getprimary.Derialize(data);
+		
+		m_main.Client.GameServer.Disconnect();
+		
+		m_main.OpenWeldatoPrimaryPage(sc_getprimary.eventIndex);
+		m_main.Load();
+		
+		if (1 == m_main.SaveProperty.HasReceipt.Value	
+				&& Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			string itemName = PlayerPrefs.GetString("ReservedItem");
+			if (itemName.Length == 0)
+				return;
+			
+			string receiptCode = PlayerPrefs.GetString("ReceiptCode");
+			if (receiptCode.Length == 0)
+				return;
+			
+			m_main.SendPayCheck(receiptCode);
+		}
+	}
+
+	public void OnReceiveCheckPaySuccess(byte[] data)
+	{
+		SC_CheckPaySuccess sc_checkpaysuccess = new SC_CheckPaySuccess();
+		
+		Debug.Log("Pay Check Success..!");
+		
+		if (0 == m_main.SaveProperty.HasReceipt.Value)
+			return;
+		
+		InAppPurchase cs_inapppurchase = m_main.GetComponent<InAppPurchase>();
+		cs_inapppurchase.ProvideItem();
+		
+		m_main.Client.PayServer.Disconnect();
+		
+		m_main.Load();
+		m_main.SaveProperty.HasReceipt.Value = 0;
+		m_main.Save();
+		
+		PlayerPrefs.SetString("ReceiptCode", string.Empty);
+	}
+	
+	public void OnReceiveCheckPayFailed(byte[] data)
+	{
+		SC_CheckPayError sc_checkpaysuccess = new SC_CheckPayError();
+		sc_checkpaysuccess.Derialize(data);
+		
+		Debug.Log("Pay Check Failed..!");
+		Debug.Log("Error Code " + sc_checkpaysuccess.errorCode);
+		
+		m_main.Client.PayServer.Disconnect();
+		
+		m_main.Load();
+		m_main.SaveProperty.HasReceipt.Value = 0;
+		m_main.Save();
+		
+		PlayerPrefs.SetString("ReceiptCode", string.Empty);
+	}
+
+	public void OnReceiveGetCubicSuccess(byte[] data)
+	{
+		Debug.Log("GetCubic Success");
+
+		SC_GetCubicSuccess sc_getcubicsuccess = new SC_GetCubicSuccess();
+		sc_getcubicsuccess.Derialize(data);
+
+		if (0 != sc_getcubicsuccess.cubicCount)
+		{
+			GameObject resourceObject = ResourceManager.Instance.RetrieveUI("PurchaseDoneMessageBox");
+
+			GameObject.Instantiate(resourceObject);
+
+			m_main.Load();
+			m_main.SaveProperty.Cubic.Value += sc_getcubicsuccess.cubicCount;
+			m_main.Save();
+
+			PlayerPrefs.SetInt("Purchasing", 6);
+			m_main.SendSetCubicLog();
+		}
+		else
+			m_main.Client.GameServer.Disconnect();
+	}
+	
+	public void OnReceiveGetCubicFail(byte[] data)
+	{
+		Debug.Log("GetCubic Failed");
+
+		SC_GetCubicFail sc_getcubicfail = new SC_GetCubicFail();
+		sc_getcubicfail.Derialize(data);
+
+		PlayerPrefs.SetInt("Purchasing", 0);
+		m_main.Client.GameServer.Disconnect();
+	}
+	
+	public void OnReceiveSetCubicSuccess(byte[] data)
+	{
+		SC_SetCubicLogSuccess sc_setcubiclogsuccess = new SC_SetCubicLogSuccess();
+		sc_setcubiclogsuccess.Derialize(data);
+		
+		Debug.Log("SetCubicLog Success");
+		PlayerPrefs.SetInt("Purchasing", 0);
+		
+		m_main.SendBuyItem((short)SelectPayMethodMessageBox.selectedItemID, 1);
+	}
+
+	public void OnReceiveSetCubicFail(byte[] data)
+	{
+		SC_SetCubicLogFail sc_setcubiclogfail = new SC_SetCubicLogFail();
+		sc_setcubiclogfail.Derialize(data);
+		
+		Debug.Log("SetCubicLog Failed");
+		
+		PlayerPrefs.SetInt("Purchasing", 0);
+		m_main.Client.GameServer.Disconnect();
+	}
+}

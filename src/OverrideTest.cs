@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OverrideTest : OverrideTestParent {
+
+	void  Start()
+	{
+		Debug.Log("OverrideTest Start()");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class OverrideTestParent : MonoBehaviour {
+
+	void  Start()
+	{
+		Debug.Log("OverrideTestParent Start()");
+	}
+}
