@@ -1,0 +1,6 @@
+public enum StateGroupType
+{
+    Game,
+    Character,
+    AI,
+}

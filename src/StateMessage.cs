@@ -1,0 +1,5 @@
+public enum StateMessage
+{
+    Enable,
+    Disable,
+}
