@@ -12,9 +12,9 @@ public class Table<T> where T : BaseProperty
 
     public static string TableName;
 
-    public static List<T> DataList
+    public static T[] DataList
     {
-        get { return s_dataList; }
+        get { return s_dataList.ToArray(); }
     }
 
     public static int Count

@@ -1,0 +1,6 @@
+public enum SkillType
+{
+    None,
+    Whirlwind,
+    PowerStrike,
+}
