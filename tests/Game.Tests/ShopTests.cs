@@ -1,0 +1,421 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Issue 7: the shop screen, built as its scene would on the loaded save: buying, consumables,
+/// armour, inventory paging, weapon slots, slot unlocking and the message boxes.
+/// </summary>
+public class ShopTests : GameTest
+{
+	GameShop m_shop;
+	Main m_main;
+
+	public ShopTests()
+	{
+		Touchable.Touchables.Clear();
+	}
+
+	static void Set(object target, string field, object value)
+	{
+		for (Type t = target.GetType(); ; t = t.BaseType)
+		{
+			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (null != f) { f.SetValue(target, value); return; }
+		}
+	}
+
+	static T Add<T>(string name) where T : Component
+	{
+		T component = new GameObject(name).AddComponent<T>();
+		if (component is TouchableUI) ((TouchableUI)(object)component).m_imageName = "ButtonImage";
+		return component;
+	}
+
+	static T Panel<T>(string name, int column, int row) where T : ItemSlot
+	{
+		T panel = Add<T>(name);
+		Set(panel, "m_column", column);
+		Set(panel, "m_row", row);
+		Set(panel, "m_previousButton", Add<Button>(name + "Previous"));
+		Set(panel, "m_nextButton", Add<Button>(name + "Next"));
+		return panel;
+	}
+
+	/// <summary>The shop scene's objects, each panel its own root as the drag rules expect.</summary>
+	void BuildScene()
+	{
+		GameObject root = new GameObject("GameShop");
+		root.active = false;
+		m_shop = root.AddComponent<GameShop>();
+		m_shop.m_sellItemList = Panel<SellItemList>("SellItemList", 4, 2);
+		m_shop.m_inventory = Panel<Inventory>("Inventory", 4, 1);
+		Set(m_shop.m_inventory, "m_armorEffect", new GameObject("ArmorEffect"));
+		Set(m_shop.m_inventory, "m_weaponSlotEffect", new GameObject("WeaponSlotEffect"));
+		m_shop.m_weaponSlot = Panel<WeaponSlot>("WeaponSlot", 4, 1);
+		for (int i = 0; i < 4; ++i)
+		{
+			m_shop.m_weaponSlot.m_lockSlot.Add(new GameObject("Lock" + i));
+			m_shop.m_weaponSlot.m_emptySlot.Add(new GameObject("Empty" + i));
+		}
+		m_shop.m_shopTab = Add<RadioButton>("ShopTab");
+		m_shop.m_inventoryTab = Add<RadioButton>("InventoryTab");
+		m_shop.m_shopTab.Target = m_shop.m_inventoryTab.Target = m_shop;
+		m_shop.m_shopTab.Action = "ShowShop";
+		m_shop.m_inventoryTab.Action = "ShowInventory";
+		m_shop.m_shopTab.Group = m_shop.m_inventoryTab.Group = new List<RadioButton> { m_shop.m_shopTab, m_shop.m_inventoryTab };
+		m_shop.m_goldText = Add<TextBox>("Gold");
+		m_shop.m_cubicText = Add<TextBox>("Cubic");
+		m_shop.m_hudHPGauge = Add<Gauge>("HP");
+		m_shop.m_hudHPGauge.m_bar = new GameObject("Bar");
+		m_shop.m_skillPointGauge = Add<FlatGauge>("SP");
+		m_shop.m_buyButton = Add<Button>("BuyButton");
+		m_shop.m_previewPosition = new GameObject("PreviewPosition");
+		m_shop.m_previewPosition.transform.position = new Vector3(100, 0, 0);
+		m_shop.m_cameraScroll = Add<CameraScroll3D>("Camera");
+		root.active = true;
+	}
+
+	/// <summary>Starts the game, lets the test change the loaded save, then goes to the shop.</summary>
+	void OpenShop(Action<SaveProperty> edit = null)
+	{
+		m_main = StartGame();
+		if (null != edit) edit(m_main.SaveProperty);
+		Host.LevelLoader = level => { if ("GameShop" == level) BuildScene(); };
+		m_main.GoToGameShop();
+		Host.Run(0.1f);
+	}
+
+	static ItemIcon[] Icons(ItemSlot slot)
+	{
+		return slot.GetComponentsInChildren<ItemIcon>(true);
+	}
+
+	static ItemIcon Icon(ItemSlot slot, int itemID)
+	{
+		return Icons(slot).First(icon => icon.Property.ID == itemID);
+	}
+
+	/// <summary>A touch released on a control (or dragged from one and released on another, or on nothing).</summary>
+	static void Release(Touchable from, Touchable on)
+	{
+		from.TouchEnd(new TouchResult { m_beganTouchable = from, m_endedTouchable = on });
+		Host.Step();
+	}
+
+	static T Box<T>(string name) where T : Component
+	{
+		GameObject box = GameObject.Find(name + "(Clone)");
+		return null == box ? null : box.GetComponent<T>();
+	}
+
+	static SaveProperty Saved()
+	{
+		SaveProperty saved = new SaveProperty(true);
+		SaveProperty.LoadGameData(SaveProperty.GetSaveFileName(), ref saved);
+		return saved;
+	}
+
+	static int[] IDs(List<DelegateIntCryptoProperty> items)
+	{
+		return items.Select(item => item.Value).ToArray();
+	}
+
+	[Fact]
+	public void BuyingEquipmentPaysAndSellsTheNextLevel()
+	{
+		OpenShop(save => save.Gold.Value = 300);
+		SellItemList list = m_shop.m_sellItemList;
+		// The starter helmet, chest and sword are owned, so their next levels are on sale.
+		Assert.Equal(new[] { 2, 10, 57, 60, 101, 102, 103 }, Icons(list).Select(icon => icon.Property.ID));
+		Assert.True(list.IsShow);
+
+		Release(Icon(list, 60).RadioButton, Icon(list, 60).RadioButton);
+		BuyMessageBox box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Assert.Equal("Do you want to buy ?", box.TitleMessage1.Text);
+		Assert.Equal("AtkPower : 4", box.m_rows[0].Text);
+		Assert.Equal("PowerStrike", box.SkillIcon1.Property.Name);
+		Assert.Equal("300 G", box.ItemIcon.m_priceTextBox.Text);
+		Assert.False(m_shop.m_buyButton.IsEnable);
+
+		Release(box.OKButton, box.OKButton);
+		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		Assert.Equal(0, m_main.SaveProperty.Gold.Value);
+		Assert.Contains(60, IDs(Saved().OwnedItems));
+		// The entry now sells the cubic-priced next level; the inventory tab and the new axe are focused.
+		ItemIcon next = Icon(list, 61);
+		Assert.Equal("5", next.m_priceTextBox.Text);
+		Assert.NotNull(next.m_cubicImage);
+		Assert.True(m_shop.m_inventoryTab.IsFocus);
+		Assert.True(Icon(m_shop.m_inventory, 60).RadioButton.IsFocus);
+
+		// A cubic price is paid only in cubic: without it the not-enough box opens and nothing changes.
+		m_shop.m_shopTab.SetFocus(true);
+		m_shop.ShowShop();
+		m_main.SaveProperty.Gold.Value = 1000;
+		Release(next.RadioButton, next.RadioButton);
+		box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Release(box.OKButton, box.OKButton);
+		Assert.NotNull(GameObject.Find("NotEnoughCubicMessageBox(Clone)"));
+		Assert.Equal(1000, m_main.SaveProperty.Gold.Value);
+		Assert.DoesNotContain(61, IDs(m_main.SaveProperty.OwnedItems));
+
+		// With the cubic the top level is bought and its entry is disabled.
+		m_main.SaveProperty.Cubic.Value = 5;
+		m_shop.ShowShop();
+		Release(next.RadioButton, next.RadioButton);
+		box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Release(box.OKButton, box.OKButton);
+		Assert.Equal(0, m_main.SaveProperty.Cubic.Value);
+		Assert.Equal(1000, m_main.SaveProperty.Gold.Value);
+		Assert.False(next.RadioButton.IsEnable);
+		Assert.Null(list.GetFocusedItemProperty());
+	}
+
+	[Fact]
+	public void NotEnoughGoldChangesNothingAndTopLevelsShowDisabled()
+	{
+		OpenShop(save => { save.AddOwnedItemByID(2); save.AddOwnedItemByID(57); });
+		SellItemList list = m_shop.m_sellItemList;
+		// Owned top levels stay on sale but disabled.
+		Assert.False(Icon(list, 2).RadioButton.IsEnable);
+		Assert.False(Icon(list, 57).RadioButton.IsEnable);
+
+		// An item of a pair shows the whole pair's bonuses, only those not zero.
+		m_shop.RequestBuy(new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(20) });
+		Host.Step();
+		BuyMessageBox box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Assert.Equal(new[] { "HP : Increase 10%", "Defence : 5%", "Critical : 10%", null }, box.m_rows.Select(row => row.Text));
+		Assert.False(box.SkillIcon1.gameObject.active);
+		Release(box.OKButton, box.OKButton);
+		Assert.NotNull(GameObject.Find("NotEnoughGoldMessageBox(Clone)"));
+		Assert.DoesNotContain(20, IDs(m_main.SaveProperty.OwnedItems));
+		Assert.True(list.IsShow);
+	}
+
+	[Fact]
+	public void ConsumablesRecoverHPRaiseSPAndExchangeCubic()
+	{
+		OpenShop(save => { save.Gold.Value = 1000; save.HP.Value = 30; save.MaxSP.Value = 24; save.Cubic.Value = 1; });
+		SellItemList list = m_shop.m_sellItemList;
+		float maxHP = m_shop.m_previewCharacter.MaxHP.Value;
+
+		Buy(101);
+		Assert.Equal(30 + maxHP * 0.5f, m_main.SaveProperty.HP.Value, 3);
+		Assert.True(Icon(list, 101).RadioButton.IsEnable);
+		Buy(101);
+		Assert.Equal(maxHP, Saved().HP.Value);
+		Assert.False(Icon(list, 101).RadioButton.IsEnable);
+
+		Buy(102);
+		Assert.Equal(25, Saved().MaxSP.Value);
+		Assert.False(Icon(list, 102).RadioButton.IsEnable);
+
+		Assert.Equal(100, m_main.SaveProperty.Gold.Value);
+		Buy(103);
+		Assert.Equal(1100, Saved().Gold.Value);
+		Assert.Equal(0, Saved().Cubic.Value);
+	}
+
+	/// <summary>Asks to buy the item and presses the buy box's OK button.</summary>
+	void Buy(int itemID)
+	{
+		m_shop.RequestBuy(new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(itemID) });
+		Host.Step();
+		BuyMessageBox box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Release(box.OKButton, box.OKButton);
+	}
+
+	[Fact]
+	public void EquippingArmourFromTheInventoryKeepsTheHPShare()
+	{
+		OpenShop(save => { save.AddOwnedItemByID(2); save.HP.Value = 60; });
+		Character knight = m_shop.m_previewCharacter;
+		float ratio = knight.HP.Value / knight.MaxHP.Value;
+		RadioButton drop = Add<RadioButton>("ArmorDrop");
+		drop.Option = TouchableOption.DragIn;
+		drop.DragInTarget = m_shop;
+		drop.DragInAction = "EquipArmor";
+		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
+		Assert.True(m_shop.m_inventory.IsShow);
+		Release(Icon(m_shop.m_inventory, 2).RadioButton, drop);
+		Assert.Equal(2, Saved().Helmet.Value);
+		Assert.True(knight.MaxHP.Value > 120f);
+		Assert.Equal(ratio, knight.HP.Value / knight.MaxHP.Value, 3);
+
+		// Nothing is worn while the shop page shows.
+		Release(m_shop.m_shopTab, m_shop.m_shopTab);
+		Release(Icon(m_shop.m_inventory, 1).RadioButton, drop);
+		Assert.Equal(2, m_main.SaveProperty.Helmet.Value);
+	}
+
+	[Fact]
+	public void InventoryPagesByColumnTimesRow()
+	{
+		OpenShop(save => { foreach (int id in new[] { 2, 10, 57, 60 }) save.AddOwnedItemByID(id); });
+		Inventory inventory = m_shop.m_inventory;
+		Button previous = (Button)typeof(ItemSlot).GetField("m_previousButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(inventory);
+		Button next = (Button)typeof(ItemSlot).GetField("m_nextButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(inventory);
+		m_shop.ShowInventory();
+		// 7 icons at 4 per page, in owned order.
+		Assert.Equal(2, inventory.MaxPage);
+		Assert.Equal(new[] { 1, 9, 56, 2 }, Icons(inventory).Where(icon => icon.gameObject.active).Select(icon => icon.Property.ID));
+		Assert.False(previous.IsEnable);
+		Assert.True(next.IsEnable);
+
+		inventory.NextPage();
+		Assert.Equal(new[] { 10, 57, 60 }, Icons(inventory).Where(icon => icon.gameObject.active).Select(icon => icon.Property.ID));
+		Assert.True(previous.IsEnable);
+		Assert.False(next.IsEnable);
+		inventory.NextPage();
+		Assert.Equal(2, inventory.CurrentPage);
+		inventory.PreviousPage();
+		Assert.Equal(1, inventory.CurrentPage);
+		inventory.LastPage();
+		Assert.Equal(2, inventory.CurrentPage);
+
+		inventory.PreviousPage();
+		inventory.SetPageByItemID(57);
+		Assert.Equal(2, inventory.CurrentPage);
+		Assert.False(Icon(inventory, 1).gameObject.active);
+	}
+
+	[Fact]
+	public void WeaponSlotsAddSwapReplaceAndRemove()
+	{
+		OpenShop(save => { save.AddOwnedItemByID(57); save.AddOwnedItemByID(60); save.WeaponSlotCount.Value = 3; });
+		WeaponSlot slots = m_shop.m_weaponSlot;
+		Assert.False(slots.m_lockSlot[0].active);
+		Assert.True(slots.m_emptySlot[1].active);
+		Assert.True(slots.m_lockSlot[3].active);
+		m_shop.ShowInventory();
+		Host.Step();
+
+		// Dropped on the panel: added once, the preview holds it.
+		ReactionParameter drop = new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(60) };
+		slots.FillItem(drop);
+		slots.FillItem(drop);
+		Assert.Equal(new[] { 56, 60 }, IDs(Saved().WeaponsInSlot));
+		Assert.Equal("Axe", m_shop.m_previewCharacter.WeaponTypeProperty.Name);
+		Assert.False(slots.m_emptySlot[1].active);
+		Host.Step();
+
+		// Dropped on a slot: that slot's weapon is replaced.
+		Release(Icon(m_shop.m_inventory, 57).RadioButton, Icon(slots, 56).RadioButton);
+		Assert.Equal(new[] { 57, 60 }, IDs(Saved().WeaponsInSlot));
+		Host.Step();
+
+		// Between slots: swapped.
+		Release(Icon(slots, 57).RadioButton, Icon(slots, 60).RadioButton);
+		Assert.Equal(new[] { 60, 57 }, IDs(Saved().WeaponsInSlot));
+		Host.Step();
+
+		// Dragged out: removed, but never the last.
+		Release(Icon(slots, 60).RadioButton, null);
+		Assert.Equal(new[] { 57 }, IDs(Saved().WeaponsInSlot));
+		Host.Step();
+		Release(Icon(slots, 57).RadioButton, null);
+		Assert.Equal(new[] { 57 }, IDs(m_main.SaveProperty.WeaponsInSlot));
+	}
+
+	[Fact]
+	public void UnlockingASlotCostsGoldUpToFour()
+	{
+		OpenShop(save => save.Gold.Value = 1500);
+		m_shop.RequestUnlockWeaponSlot();
+		Host.Step();
+		UnLockWeaponslotMessageBox box = Box<UnLockWeaponslotMessageBox>("UnlockWeaponSlotMessageBox");
+		Assert.Equal("1000 G", box.m_priceText.Text);
+		Assert.Equal("weapon slot ?", box.TitleMessage2.Text);
+
+		Release(box.OKButton, box.OKButton);
+		Assert.Equal(3, Saved().WeaponSlotCount.Value);
+		Assert.Equal(500, m_main.SaveProperty.Gold.Value);
+		Assert.False(m_shop.m_weaponSlot.m_lockSlot[2].active);
+
+		m_shop.RequestUnlockWeaponSlot();
+		Host.Step();
+		box = Box<UnLockWeaponslotMessageBox>("UnlockWeaponSlotMessageBox");
+		Release(box.OKButton, box.OKButton);
+		Assert.NotNull(GameObject.Find("NotEnoughGoldMessageBox(Clone)"));
+		Assert.Equal(3, m_main.SaveProperty.WeaponSlotCount.Value);
+
+		m_main.SaveProperty.Gold.Value = 5000;
+		m_main.SaveProperty.WeaponSlotCount.Value = 4;
+		m_shop.RequestUnlockWeaponSlot();
+		Host.Step();
+		box = Box<UnLockWeaponslotMessageBox>("UnlockWeaponSlotMessageBox");
+		Release(box.OKButton, box.OKButton);
+		Assert.Equal(4, m_main.SaveProperty.WeaponSlotCount.Value);
+		Assert.Equal(5000, m_main.SaveProperty.Gold.Value);
+	}
+
+	[Fact]
+	public void OneMessageBoxAtATimeAndTheCubicBoxBuysThroughThePurchase()
+	{
+		OpenShop();
+		SellItemList list = m_shop.m_sellItemList;
+		Assert.False(m_shop.m_buyButton.IsEnable);
+		Release(Icon(list, 60).RadioButton, Icon(list, 60).RadioButton);
+		Assert.False(m_shop.m_buyButton.IsEnable);
+		Button cancel = Box<BuyMessageBox>("ItemBuyMessageBox").transform.FindChild("CancelButton").GetComponent<Button>();
+		Release(cancel, cancel);
+		Host.Step();
+		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		Assert.True(m_shop.m_buyButton.IsEnable);
+		m_shop.RequestBuy();
+		Host.Step();
+		Assert.NotNull(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		Assert.False(m_shop.m_buyButton.IsEnable);
+
+		m_shop.OpenCubicMessageBox();
+		Host.Step();
+		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		CubicMessageBox cubic = Box<CubicMessageBox>("CubicMessageBoxAndroid");
+		Assert.Same(m_shop, cubic.Target);
+
+		// A cubic set goes to the purchase with the box as its observer; off the iPhone the pay method is asked.
+		Button buy10 = cubic.transform.FindChild("Cubic10").GetComponent<Button>();
+		Release(buy10, buy10);
+		InAppPurchase purchase = m_main.GetComponent<InAppPurchase>();
+		Assert.Same(cubic, purchase.Observer);
+		Assert.Equal(1, SelectPayMethodMessageBox.selectedItemID);
+		Assert.NotNull(GameObject.Find("SelectPayMethodMessageBox(Clone)"));
+
+		m_shop.RequestUnlockWeaponSlot();
+		Host.Step();
+		Assert.Null(Box<CubicMessageBox>("CubicMessageBoxAndroid"));
+		Host.Platform = RuntimePlatform.IPhonePlayer;
+		m_shop.OpenCubicMessageBox();
+		Host.Step();
+		Assert.Null(Box<UnLockWeaponslotMessageBox>("UnlockWeaponSlotMessageBox"));
+		cubic = Box<CubicMessageBox>("CubicMessageBox");
+		Button close = cubic.transform.FindChild("CloseButton").GetComponent<Button>();
+		Release(close, close);
+		Assert.Null(Box<CubicMessageBox>("CubicMessageBox"));
+
+		// The inventory page closes a buy box and keeps buying off.
+		m_shop.RequestBuy();
+		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
+		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		Assert.False(m_shop.m_buyButton.IsEnable);
+	}
+
+	[Fact]
+	public void ThePreviewTurnsWhenDraggedAndStaysInView()
+	{
+		OpenShop();
+		Transform knight = m_shop.m_previewCharacter.transform;
+		Quaternion before = knight.rotation;
+		m_shop.RotatePreview(new ReactionParameter { delta = new Vector3(30, 0, 0) });
+		Assert.NotEqual(before, knight.rotation);
+		Assert.Equal(m_shop.m_previewCharacter.CharacterBase.transform.position + new Vector3(0, 1, -5), m_shop.m_cameraScroll.transform.position);
+
+		m_shop.GoToLobby();
+		Host.Step();
+		Assert.Equal("GameLobby", Application.loadedLevelName);
+	}
+}
