@@ -23,4 +23,8 @@ public enum StateType
     Damaged,
     SpecialDamaged,
     Dead,
+
+    // AI
+    AIIdle,
+    AIApproach,
 }

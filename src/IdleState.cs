@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// Stands still; a held move input starts moving again.
+/// </summary>
+public class IdleState : CharacterState
+{
+    public override void Update()
+    {
+        if (Vector3.zero != GetComponent<StateController>().Axis)
+            m_stateManager.EnableState(StateGroupType.Character, StateType.Move);
+    }
+}

@@ -1,0 +1,5 @@
+public enum RelationShip
+{
+    Friendly,
+    Hostile,
+}

@@ -1,0 +1,38 @@
+/// <summary>
+/// Uses a skill when the character has its SP: the SP is spent, the skill's clip plays and the clip's
+/// events fire the skill's event.
+/// </summary>
+public class SkillState : CharacterState
+{
+    private SkillProperty m_skill;
+
+    public SkillProperty Skill
+    {
+        get { return m_skill; }
+    }
+
+    public bool Use(SkillProperty skill)
+    {
+        Character character = GetComponent<Character>();
+        if (null == skill || character.SkillPoint.Value < skill.Cost)
+            return false;
+
+        character.SkillPoint.Value -= skill.Cost;
+        m_skill = skill;
+        EnableState();
+        return true;
+    }
+
+    public override void OnEnable()
+    {
+        m_character = GetComponent<Character>();
+        Play(m_skill.Animation);
+    }
+
+    public void DoEvent(int userParameter)
+    {
+        Event skillEvent = Event.CreateEvent(m_skill.Event);
+        if (null != skillEvent)
+            skillEvent.DoEvent(m_character, m_skill.Parameter1, m_skill.Parameter2, m_skill.Parameter3, userParameter);
+    }
+}
