@@ -1,0 +1,21 @@
+using UnityEngine;
+
+/// <summary>
+/// Brings the ambient light up from black over m_lifeTime seconds, then removes its object.
+/// </summary>
+public class AmbientFadeIn : MonoBehaviour
+{
+    public float m_lifeTime;
+    private float m_time;
+
+    public void Update()
+    {
+        m_time += Time.deltaTime;
+        RenderSettings.ambientLight = Color.Lerp(Color.black, Color.white, m_time / m_lifeTime);
+
+        if (m_time >= m_lifeTime)
+        {
+            Destroy(gameObject);
+        }
+    }
+}
