@@ -276,6 +276,7 @@ public class LoDPacketHeader
     public const short INGO_E_APPLERECEIPT = -42;
 
     public int size;
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 4)]
     public byte[] cipherKey = new byte[4];
 
     public static int HeaderSize = Marshal.SizeOf(typeof(LoDPacketHeader));

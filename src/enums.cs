@@ -147,6 +147,7 @@ public enum InputStateType
 	UseSkillSlot1,
 	UseSkillSlot2,
 	Pause,
+	None,
 }
 
 public enum ItemInfoType

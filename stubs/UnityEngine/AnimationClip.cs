@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine: a clip read from a prefab: length, wrap mode, speed and events.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class AnimationClip : Object
+	{
+		public float length;
+		public WrapMode wrapMode;
+		internal float m_speed = 1;
+		internal List<AnimationEvent> m_events = new List<AnimationEvent>();
+	}
+}
