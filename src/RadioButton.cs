@@ -68,23 +68,37 @@ public class RadioButton : Button
 	}
 
 	/// <summary>
-	/// Focusing a button takes the focus from the others of its group.
+	/// Focusing a button takes the focus from the others of its group. A button that gains the
+	/// focus sends its action, as a tab does when it is chosen.
 	/// </summary>
 	public void SetFocus(bool isFocus)
 	{
+		bool isGained = isFocus && !m_isFocus;
 		if (isFocus && null != m_group)
 		{
 			foreach (RadioButton button in m_group) button.m_isFocus = false;
 		}
 		m_isFocus = isFocus;
+
+		if (isGained && null != m_target)
+		{
+			m_parameter.owner = this;
+			m_target.SendMessage(m_action, m_parameter);
+		}
 	}
 
 	public override void TouchEnd(TouchResult touchResult)
 	{
 		if (this == touchResult.m_endedTouchable)
 		{
-			SetFocus(true);
-			base.TouchEnd(touchResult);
+			if (m_isFocus) base.TouchEnd(touchResult);
+			else
+			{
+				m_touchableImage.SetColor(m_defaultColor);
+				m_parameter.to = this;
+				m_parameter.delta = touchResult.m_deltaPos;
+				SetFocus(true);
+			}
 			return;
 		}
 
