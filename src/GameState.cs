@@ -14,6 +14,8 @@ public class GameState : State
     public void OnEnable()
     {
         m_time = 0f;
+        // The level's characters and items go with it, so the generator's pools forget them.
+        GameObjectGenerator.Instance.Clear();
         Application.LoadLevel(StateType.GameReload == m_stateType ? StateType.GamePlay.ToString() : m_stateType.ToString());
 
         if (StateType.GameLogo != m_stateType) return;
