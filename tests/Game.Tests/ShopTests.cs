@@ -145,7 +145,9 @@ public class ShopTests : GameTest
 		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
 		Assert.Equal(0, m_main.SaveProperty.Gold.Value);
 		Assert.Contains(60, IDs(Saved().OwnedItems));
-		// The entry now sells the cubic-priced next level; the inventory tab and the new axe are focused.
+		// The entry now sells the cubic-priced next level; the shop turns to the inventory with the new axe focused.
+		Assert.True(m_shop.m_inventory.IsShow);
+		Assert.False(list.IsShow);
 		ItemIcon next = Icon(list, 61);
 		Assert.Equal("5", next.m_priceTextBox.Text);
 		Assert.NotNull(next.m_cubicImage);
@@ -154,7 +156,6 @@ public class ShopTests : GameTest
 
 		// A cubic price is paid only in cubic: without it the not-enough box opens and nothing changes.
 		m_shop.m_shopTab.SetFocus(true);
-		m_shop.ShowShop();
 		m_main.SaveProperty.Gold.Value = 1000;
 		Release(next.RadioButton, next.RadioButton);
 		box = Box<BuyMessageBox>("ItemBuyMessageBox");
