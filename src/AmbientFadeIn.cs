@@ -6,12 +6,14 @@ using UnityEngine;
 public class AmbientFadeIn : MonoBehaviour
 {
     public float m_lifeTime;
+    protected Color m_from = Color.black;
+    protected Color m_to = Color.white;
     private float m_time;
 
     public void Update()
     {
         m_time += Time.deltaTime;
-        RenderSettings.ambientLight = Color.Lerp(Color.black, Color.white, m_time / m_lifeTime);
+        RenderSettings.ambientLight = Color.Lerp(m_from, m_to, m_time / m_lifeTime);
 
         if (m_time >= m_lifeTime)
         {

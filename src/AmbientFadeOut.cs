@@ -3,19 +3,11 @@ using UnityEngine;
 /// <summary>
 /// Takes the ambient light down to black over m_lifeTime seconds, then removes its object.
 /// </summary>
-public class AmbientFadeOut : MonoBehaviour
+public class AmbientFadeOut : AmbientFadeIn
 {
-    public float m_lifeTime;
-    private float m_time;
-
-    public void Update()
+    public AmbientFadeOut()
     {
-        m_time += Time.deltaTime;
-        RenderSettings.ambientLight = Color.Lerp(Color.white, Color.black, m_time / m_lifeTime);
-
-        if (m_time >= m_lifeTime)
-        {
-            Destroy(gameObject);
-        }
+        m_from = Color.white;
+        m_to = Color.black;
     }
 }

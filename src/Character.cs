@@ -17,9 +17,6 @@ public class Character : MonoBehaviour
     private int m_weaponIndex;
     private Direction m_direction = Direction.Right;
     private bool m_isInvincible;
-    private float m_itemHPRatio;
-    private float m_itemAttackRatio;
-    private float m_itemDefenceRatio;
     private ZoneManager m_zoneManager;
 
     private DelegateFloatCryptoProperty m_hp = new DelegateFloatCryptoProperty(true);
@@ -245,33 +242,30 @@ public class Character : MonoBehaviour
         m_currentAvaliableSkills.Value = skills;
     }
 
-    /// <summary>
-    /// Sums the worn items' ratios, then works the stats out again.
-    /// </summary>
     public void RecalulcateCombatProperty()
     {
-        m_itemHPRatio = m_itemAttackRatio = m_itemDefenceRatio = 0;
-        foreach (EquipSlot slot in m_equipSlots)
-        {
-            if (null == slot.item)
-                continue;
-            m_itemHPRatio += slot.item.Property.HPRatio;
-            m_itemAttackRatio += slot.item.Property.AttackRatio;
-            m_itemDefenceRatio += slot.item.Property.DefenceRatio;
-        }
         CalculateStatus();
     }
 
     /// <summary>
-    /// MaxHP = row HP x (1 + items' HP ratios); attack power = row x (1 + items' and buffs' attack
-    /// ratios) + buffs' attack power; defence = items' and buffs' defence ratios.
+    /// MaxHP = row HP x (1 + worn items' HP ratios); attack power = row x (1 + items' and buffs'
+    /// attack ratios) + buffs' attack power; defence = items' and buffs' defence ratios.
     /// </summary>
     public void CalculateStatus()
     {
+        float hpRatio = 0, attackRatio = 0, defenceRatio = 0;
+        foreach (EquipSlot slot in m_equipSlots)
+        {
+            if (null == slot.item)
+                continue;
+            hpRatio += slot.item.Property.HPRatio;
+            attackRatio += slot.item.Property.AttackRatio;
+            defenceRatio += slot.item.Property.DefenceRatio;
+        }
         AdditionalStatus buff = GetComponent<BuffManager>().AdditionalStatus;
-        m_maxHP.Value = m_property.HP * (1 + m_itemHPRatio);
-        m_attackPower.Value = m_property.AttackPower * (1 + m_itemAttackRatio + buff.attackRatio) + buff.attackPower;
-        m_defenceRatio.Value = m_itemDefenceRatio + buff.defenceRatio;
+        m_maxHP.Value = m_property.HP * (1 + hpRatio);
+        m_attackPower.Value = m_property.AttackPower * (1 + attackRatio + buff.attackRatio) + buff.attackPower;
+        m_defenceRatio.Value = defenceRatio + buff.defenceRatio;
         m_speed.Value = new Vector3(m_property.SpeedX, 0, m_property.SpeedY);
     }
 
@@ -300,8 +294,7 @@ public class Character : MonoBehaviour
         if (null == attacker.SaveProperty)
             return;
         attacker.SaveProperty.TotalMonsterKillCount.Value += 1;
-        StageManager stage = null == World.Instance ? null : World.Instance.GetComponent<StageManager>();
-        if (null != stage && stage.DropGold)
+        if (World.Instance.GetComponent<StageManager>().DropGold)
         {
             attacker.SaveProperty.Gold.Value += m_property.ObtainGold;
             attacker.SaveProperty.TotalAcquiredGold.Value += m_property.ObtainGold;

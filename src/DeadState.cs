@@ -18,7 +18,7 @@ public class DeadState : CharacterState
             return;
 
         string deadEffect = m_character.Property.DeadEffect;
-        if (null != deadEffect && "None" != deadEffect)
+        if ("None" != deadEffect)
             GameObjectGenerator.Instance.GenerateEffect(deadEffect, transform.position, Vector3.zero);
         GameUtil.SetActiveGameObject(gameObject, false);
     }

@@ -16,7 +16,7 @@ public class Elevator : MonoBehaviour
 
     public void Update()
     {
-        if (null != m_target && collider.bounds.Contains(m_target.Player.transform.position))
+        if (collider.bounds.Contains(m_target.Player.transform.position))
         {
             enabled = false;
             m_target.TakeElevator();

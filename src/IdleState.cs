@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stands still; a held move input starts moving again.
+/// Stands still; a move input starts moving.
 /// </summary>
 public class IdleState : CharacterState
 {

@@ -5,10 +5,7 @@ using UnityEngine;
 /// </summary>
 public class InputDevice : MonoBehaviour
 {
-	protected InputDeviceType m_deviceType;
-
 	public InputDevice(InputDeviceType deviceType)
 	{
-		m_deviceType = deviceType;
 	}
 }

@@ -6,21 +6,15 @@ public class SkillState : CharacterState
 {
     private SkillProperty m_skill;
 
-    public SkillProperty Skill
-    {
-        get { return m_skill; }
-    }
-
-    public bool Use(SkillProperty skill)
+    public void Use(SkillProperty skill)
     {
         Character character = GetComponent<Character>();
-        if (null == skill || character.SkillPoint.Value < skill.Cost)
-            return false;
+        if (character.SkillPoint.Value < skill.Cost)
+            return;
 
         character.SkillPoint.Value -= skill.Cost;
         m_skill = skill;
         EnableState();
-        return true;
     }
 
     public override void OnEnable()

@@ -46,13 +46,11 @@ public class StateController : MonoBehaviour
     public void Horizontal(VirtualInputState state)
     {
         m_horizontal = state.value;
-        EnableMove();
     }
 
     public void Vertical(VirtualInputState state)
     {
         m_vertical = state.value;
-        EnableMove();
     }
 
     public void AIHorizontal(VirtualInputState state)
@@ -127,13 +125,6 @@ public class StateController : MonoBehaviour
     {
         State current = GetComponent<StateManager>().GetCurrentState(StateGroupType.Character);
         return null != current && (StateType.Idle == current.StateType || StateType.Move == current.StateType);
-    }
-
-    private void EnableMove()
-    {
-        StateManager stateManager = GetComponent<StateManager>();
-        if (Axis != Vector3.zero && stateManager.IsEnable(StateGroupType.Character, StateType.Idle))
-            stateManager.EnableState(StateGroupType.Character, StateType.Move);
     }
 
     private void Enable(StateType type, bool condition)

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 /// </summary>
 public class StateGroup
 {
-    public StateGroupType m_groupType;
     public List<State> m_stateGroup = new List<State>();
     public State m_currentState;
     public State m_defaultState;

@@ -19,7 +19,6 @@ public class StateManager : MonoBehaviour
             if (null == group)
             {
                 group = new StateGroup();
-                group.m_groupType = state.Group;
                 m_groups.Add(state.Group, group);
             }
 

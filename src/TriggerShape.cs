@@ -5,7 +5,7 @@ using UnityEngine;
 /// A damage area ("Trigger" + its row's Type) put Offset ahead of its owner. For its LifeTime it
 /// moves by its Motion and hits each character of the other side once for Parameter damage.
 /// </summary>
-public class TriggerShape : MonoBehaviour
+public abstract class TriggerShape : MonoBehaviour
 {
     private TriggerShapeProperty m_property;
     private Character m_owner;
@@ -70,8 +70,5 @@ public class TriggerShape : MonoBehaviour
             Destroy(gameObject);
     }
 
-    public virtual bool IsHit(Bounds bounds)
-    {
-        return false;
-    }
+    public abstract bool IsHit(Bounds bounds);
 }

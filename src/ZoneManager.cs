@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class ZoneManager
 {
-    public const float NearDistance = 200;
-    public const float SightDistance = 480;
+    private const float NearDistance = 200;
+    private const float SightDistance = 480;
 
     private Character m_owner;
 

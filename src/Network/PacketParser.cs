@@ -4,7 +4,7 @@ namespace Network
 	/// Collects received bytes in m_recvStream; a subclass's Process cuts whole packets out of it and
 	/// hands them to the PacketProcessor.
 	/// </summary>
-	public class PacketParser
+	public abstract class PacketParser
 	{
 		protected byte[] m_recvStream = new byte[8192];
 		protected int m_recvByte;
@@ -17,7 +17,6 @@ namespace Network
 		public PacketParser(uint timeOut)
 		{
 			m_recvCompletePKTTimeout = timeOut;
-			Reset();
 		}
 
 		public IPacketProcessor PacketProcessor
@@ -52,10 +51,6 @@ namespace Network
 		/// <summary>
 		/// Takes receivedLength more bytes; false when the stream can't go on.
 		/// </summary>
-		public virtual bool Process(int receivedLength)
-		{
-			m_recvByte += receivedLength;
-			return true;
-		}
+		public abstract bool Process(int receivedLength);
 	}
 }
