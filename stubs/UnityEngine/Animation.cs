@@ -31,7 +31,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public void CrossFade(string name) { CrossFade(name, 0.3f); }
 		public void CrossFade(string name, float fadeLength)
 		{
 			AnimationState state = this[name];
@@ -47,12 +46,11 @@ namespace UnityEngine
 			return this[name];
 		}
 
-		public void Blend(string name) { Blend(name, 1, 0.3f); }
-		public void Blend(string name, float targetWeight, float fadeLength)
+		public void Blend(string name)
 		{
 			AnimationState state = this[name];
 			Start(state);
-			Fade(state, targetWeight, fadeLength);
+			Fade(state, 1, 0.3f);
 		}
 
 		public void Rewind(string name) { this[name].time = 0; }
@@ -70,9 +68,13 @@ namespace UnityEngine
 
 		internal override void Tick()
 		{
-			if (!m_autoPlayed && (m_autoPlayed = true) && m_clip != null && !isPlaying) Play(m_clip);
+			if (!m_autoPlayed)
+			{
+				m_autoPlayed = true;
+				if (m_clip != null && !isPlaying) Play(m_clip);
+			}
 			float dt = Time.deltaTime;
-			foreach (AnimationState s in States.ToArray())
+			foreach (AnimationState s in States)
 			{
 				if (!s.enabled) continue;
 				if (s.m_fadeRate > 0)
@@ -85,12 +87,11 @@ namespace UnityEngine
 				s.time += dt * s.speed;
 				if (s.time < s.length) { Fire(s, from, s.time, false); continue; }
 				Fire(s, from, s.length, true);
-				if (s.wrapMode == WrapMode.Loop && s.length > 0)
+				if (s.m_clip.wrapMode == WrapMode.Loop && s.length > 0)
 				{
 					s.time %= s.length;
 					Fire(s, 0, s.time, false);
 				}
-				else if (s.wrapMode == WrapMode.ClampForever) s.time = s.length;
 				else Stop(s);
 			}
 		}

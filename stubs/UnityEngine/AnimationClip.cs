@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: a clip read from a prefab: length, wrap mode, speed and events.
+// Stand-in for the Unity engine: a clip read from a prefab: length, wrap mode and events.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,7 +7,6 @@ namespace UnityEngine
 	{
 		public float length;
 		public WrapMode wrapMode;
-		internal float m_speed = 1;
 		internal List<AnimationEvent> m_events = new List<AnimationEvent>();
 	}
 }

@@ -3,9 +3,8 @@ namespace UnityEngine
 {
 	public class AnimationEvent
 	{
-		public float time, floatParameter;
-		public int intParameter;
-		public string functionName, stringParameter;
+		public float time;
+		public string functionName;
 		internal object m_argument;
 	}
 }

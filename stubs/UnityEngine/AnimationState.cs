@@ -5,11 +5,10 @@ namespace UnityEngine
 	{
 		internal AnimationClip m_clip;
 		internal float m_targetWeight, m_fadeRate;
-		public float time, speed, weight;
+		public float time, speed = 1, weight;
 		public bool enabled;
-		public WrapMode wrapMode;
 
-		internal AnimationState(AnimationClip clip) { m_clip = clip; speed = clip.m_speed; wrapMode = clip.wrapMode; }
+		internal AnimationState(AnimationClip clip) { m_clip = clip; }
 
 		public string name { get { return m_clip.name; } }
 		public float length { get { return m_clip.length; } }

@@ -7,7 +7,7 @@ namespace UnityEngine
 		public bool loop, mute;
 		bool m_playing;
 
-		public AudioClip clip { get { return m_clip; } set { m_clip = value; } }
+		public AudioClip clip { set { m_clip = value; } }
 		public bool isPlaying { get { return m_playing; } }
 		public void Play() { if (m_clip == null) return; m_playing = true; Host.Sounds.Add(m_clip.name); }
 		public void Stop() { m_playing = false; }

@@ -6,9 +6,8 @@ namespace UnityEngine
 		Vector3 m_center, m_extents;
 		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
 
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public Vector3 extents { get { return m_extents; } set { m_extents = value; } }
-		public Vector3 size { get { return m_extents * 2; } set { m_extents = value * 0.5f; } }
+		public Vector3 extents { get { return m_extents; } }
+		public Vector3 size { get { return m_extents * 2; } }
 		public Vector3 min { get { return m_center - m_extents; } }
 		public Vector3 max { get { return m_center + m_extents; } }
 

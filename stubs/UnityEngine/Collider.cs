@@ -5,7 +5,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		[SerializeField] internal bool m_enabled = true;
-		[SerializeField] internal Vector3 m_center, m_size = Vector3.one;
+		[SerializeField] internal Vector3 m_center = Vector3.zero, m_size = Vector3.one;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position + m_center, Vector3.Scale(m_size, transform.lossyScale)); } }

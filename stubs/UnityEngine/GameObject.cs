@@ -12,7 +12,6 @@ namespace UnityEngine
 		Transform m_transform;
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, true) { }
 		internal GameObject(string name, bool live)
 		{
@@ -23,7 +22,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		/// <summary>The object's own flag; objects under an inactive parent do not run either.</summary>
 		public bool active

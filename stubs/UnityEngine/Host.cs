@@ -16,11 +16,11 @@ namespace UnityEngine
 
 		public static string DataPath { get { return Application.s_dataPath; } set { Application.s_dataPath = value; } }
 		public static string PersistentDataPath { get { return Application.s_persistentDataPath; } set { Application.s_persistentDataPath = value; } }
-		public static RuntimePlatform Platform { get { return Application.s_platform; } set { Application.s_platform = value; } }
-		public static string DeviceId { get { return SystemInfo.s_deviceId; } set { SystemInfo.s_deviceId = value; } }
-		public static bool IsDebugBuild { get { return Debug.s_isDebugBuild; } set { Debug.s_isDebugBuild = value; } }
-		public static int ScreenWidth { get { return Screen.s_width; } set { Screen.s_width = value; } }
-		public static int ScreenHeight { get { return Screen.s_height; } set { Screen.s_height = value; } }
+		public static RuntimePlatform Platform { set { Application.s_platform = value; } }
+		public static string DeviceId { set { SystemInfo.s_deviceId = value; } }
+		public static bool IsDebugBuild { set { Debug.s_isDebugBuild = value; } }
+		public static int ScreenWidth { set { Screen.s_width = value; } }
+		public static int ScreenHeight { set { Screen.s_height = value; } }
 
 		/// <summary>A fresh engine: the scene dropped without callbacks, clocks, input, queues and records cleared, prefs reloaded.</summary>
 		public static void Reset()
@@ -62,7 +62,6 @@ namespace UnityEngine
 		public static void QueueToolbar(int index) { GUI.s_toolbars.Enqueue(index); }
 
 		public static void SetKey(KeyCode key, bool pressed) { Input.s_keys[key.ToString()] = pressed; }
-		public static void SetButton(string name, bool pressed) { Input.s_keys["button:" + name] = pressed; }
 		public static void SetAxis(string name, float value) { Input.s_axes[name] = value; }
 		public static void SetMouse(Vector3 position, bool pressed) { Input.s_mousePosition = position; Input.s_keys["mouse:0"] = pressed; }
 		public static void SetTouches(params Touch[] touches) { Input.s_touches = touches; }

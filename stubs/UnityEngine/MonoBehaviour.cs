@@ -13,7 +13,7 @@ namespace UnityEngine
 			{
 				m_started = true;
 				Scene.Call(this, "Start");
-				if (!m_enabled || m_destroyed) return;
+				if (!m_isEnabledNow) return;
 			}
 			Scene.Call(this, "Update");
 		}

@@ -2,7 +2,7 @@
 // <GameObject name layer active position scale> holds components (elements named after their type,
 // attributes setting fields by name or "m_" + name) and child <GameObject>s; a child element of a component
 // named after a field sets a nested serializable object (once per list item; items of primitives, strings or
-// paths take a "value" attribute); <Animation> holds <Clip name length wrapMode speed><Event time function
+// paths take a "value" attribute); <Animation> holds <Clip name length wrapMode><Event time function
 // floatParameter|intParameter|stringParameter/></Clip>. A field of a GameObject or component type takes a path
 // inside the prefab ("." the root, "Hud/Gold" a child), else a Resources path.
 using System;
@@ -93,15 +93,14 @@ namespace UnityEngine
 			clip.name = (string)e.Attribute("name");
 			clip.length = (float)e.Attribute("length");
 			if (e.Attribute("wrapMode") != null) clip.wrapMode = (WrapMode)Enum.Parse(typeof(WrapMode), (string)e.Attribute("wrapMode"));
-			if (e.Attribute("speed") != null) clip.m_speed = (float)e.Attribute("speed");
 			foreach (XElement ev in e.Elements("Event"))
 			{
 				AnimationEvent animationEvent = new AnimationEvent();
 				animationEvent.time = (float)ev.Attribute("time");
 				animationEvent.functionName = (string)ev.Attribute("function");
-				if (ev.Attribute("floatParameter") != null) animationEvent.m_argument = animationEvent.floatParameter = (float)ev.Attribute("floatParameter");
-				if (ev.Attribute("intParameter") != null) animationEvent.m_argument = animationEvent.intParameter = (int)ev.Attribute("intParameter");
-				if (ev.Attribute("stringParameter") != null) animationEvent.m_argument = animationEvent.stringParameter = (string)ev.Attribute("stringParameter");
+				if (ev.Attribute("floatParameter") != null) animationEvent.m_argument = (float)ev.Attribute("floatParameter");
+				if (ev.Attribute("intParameter") != null) animationEvent.m_argument = (int)ev.Attribute("intParameter");
+				if (ev.Attribute("stringParameter") != null) animationEvent.m_argument = (string)ev.Attribute("stringParameter");
 				clip.m_events.Add(animationEvent);
 			}
 			return clip;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: when a queued clip starts.
 namespace UnityEngine
 {
-	public enum QueueMode { CompleteOthers = 0, PlayNow = 2 }
+	public enum QueueMode { PlayNow = 2 }
 }

@@ -8,7 +8,7 @@ namespace UnityEngine
 		Material m_material;
 
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public Material sharedMaterial { get { return m_sharedMaterial; } set { m_sharedMaterial = value; m_material = null; } }
+		public Material sharedMaterial { set { m_sharedMaterial = value; m_material = null; } }
 		/// <summary>This renderer's own copy of the shared material, made on first use.</summary>
 		public Material material
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: loads from <assembly folder>/Resources by path without extension, case-insensitive.
-// .prefab files are prefabs (templates outside the scene), .bytes/.xml/.txt TextAssets, .mat/.png/.wav blank art.
+// .prefab files are prefabs (templates outside the scene), .bytes/.xml/.txt TextAssets, .mat/.wav blank art.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -53,7 +53,11 @@ namespace UnityEngine
 			List<Object> assets = new List<Object>();
 			foreach (KeyValuePair<string, List<string>> pair in Files)
 				if (pair.Key.StartsWith(prefix, StringComparison.Ordinal))
-					foreach (string file in pair.Value) if (LoadFile(file) != null) assets.Add(LoadFile(file));
+					foreach (string file in pair.Value)
+					{
+						Object asset = LoadFile(file);
+						if (asset != null) assets.Add(asset);
+					}
 			return assets.ToArray();
 		}
 
@@ -70,7 +74,6 @@ namespace UnityEngine
 				case ".prefab": asset = PrefabReader.Read(file); break;
 				case ".bytes": case ".xml": case ".txt": asset = new TextAsset(File.ReadAllBytes(file)); break;
 				case ".mat": asset = new Material((Shader)null); break;
-				case ".png": asset = new Texture2D(); break;
 				case ".wav": asset = new AudioClip(); break;
 				default: return null;
 			}

@@ -18,7 +18,6 @@ namespace UnityEngine
 		}
 
 		public bool isDone { get { return true; } }
-		public byte[] bytes { get { return m_bytes; } }
 		public int size { get { return m_bytes.Length; } }
 		public AssetBundle assetBundle
 		{
