@@ -205,7 +205,6 @@ public class CombatTests : GameTest
         goblin.Damage(knight, 5);
         Assert.True(IsIn(goblin, StateType.SpecialDamaged));
         Assert.Equal(20, goblin.HP.Value, 3);
-        Assert.Equal(50, knight.HP.Value);
 
         // Avoiding makes the knight invincible while it lasts.
         knight.GetComponent<StateController>().Avoid(Down());

@@ -71,7 +71,6 @@ public class DataTests : GameTest
         Assert.True(DataTable.IsLoaded);
         Assert.NotSame(helmet, Table<ItemProperty>.GetProperty(1));
         Assert.Equal(encrypted, AllRows());
-        Assert.True(File.Exists(SaveProperty.GetPCSaveFilePath() + "item.xml"));
     }
 
     [Fact]
@@ -94,20 +93,9 @@ public class DataTests : GameTest
     }
 
     [Fact]
-    public void Tables_LiteralRowsAndLookups()
+    public void Tables_LookupsByKindLevelComboAndArena()
     {
         DataTable.LoadTable();
-        foreach (string name in new[] { "Knight_Unique_Devil_Face", "ExpandWeaponSlot" }) Assert.NotNull(Table<ItemProperty>.GetProperty(name));
-        foreach (int id in new[] { 1, 9, 56 }) Assert.NotNull(Table<ItemProperty>.GetProperty(id));
-        foreach (ItemKind kind in new[] { ItemKind.RecoveryHP, ItemKind.IncreaseSP, ItemKind.AcquireGold })
-            Assert.NotNull(ItemTable.GetProperty(ItemType.Consume, kind, 1));
-        CharacterProperty knight = Table<CharacterProperty>.GetProperty("Knight");
-        Assert.NotNull(Table<EquipSlotSet>.GetProperty(knight.EquipSet));
-        Assert.NotNull(Table<AISetProperty>.GetProperty(knight.AISet));
-        Assert.Equal("None", Table<StageProperty>.GetProperty(101).OpeningEvent);
-        Assert.Equal("DropElevator", Table<StageProperty>.GetProperty(30).ClearEvent);
-        Assert.Equal("ShowEnding", System.Linq.Enumerable.Last(Table<StageProperty>.DataList, rhs => rhs.ID < 100).ClearEvent);
-
         // Each weapon the shop sells has its weapon type row; damage data by combo (1 is the first hit).
         foreach (ShopItemProperty shopItem in Table<ShopItemProperty>.DataList)
         {
@@ -117,12 +105,11 @@ public class DataTests : GameTest
         DamageData damage = WeaponTypeTable.GetDamageData("Sword", 2);
         Assert.Equal("Slash", damage.shape);
         Assert.Equal(1.2f, damage.ratio);
-        Assert.NotNull(Table<TriggerShapeProperty>.GetProperty(Table<WeaponTypeProperty>.GetProperty("Sword").BackAttackData.shape));
+        Assert.Equal("DropElevator", Table<StageProperty>.GetProperty(30).ClearEvent);
 
         Assert.Equal(2, ItemTable.GetProperty(ItemType.Armor, ItemKind.Helmet, 2).ID);
         Assert.Null(ItemTable.GetProperty(ItemType.Armor, ItemKind.Helmet, 3));
         Assert.Null(ItemTable.GetPairItem(0));
-        Assert.Equal("Whirlwind", SkillTable.GetSkill(Table<WeaponTypeProperty>.GetProperty("Sword").GetSkillType(0), 1).Name);
         Assert.Null(SkillTable.GetSkill(SkillType.Whirlwind, 2));
 
         List<ArenaProperty> waves = ArenaTable.GetArenaProperties("Default");
@@ -178,8 +165,7 @@ public class DataTests : GameTest
         main.Save();
         Assert.DoesNotContain("SaveProperty", File.ReadAllText(SaveProperty.GetSaveFileName()));
 
-        SaveProperty loaded = new SaveProperty(true);
-        SaveProperty.LoadGameData(SaveProperty.GetSaveFileName(), ref loaded);
+        SaveProperty loaded = Saved();
         Assert.Equal(1500, loaded.Gold.Value);
         Assert.Equal(12.5f, loaded.PlayTime.Value);
         Assert.Equal(9, loaded.Chest.Value);

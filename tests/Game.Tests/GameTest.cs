@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -30,6 +32,51 @@ public abstract class GameTest : IDisposable
 		application.name = "GameApplication";
 		Host.Step();
 		return application.GetComponent<Main>();
+	}
+
+	/// <summary>Sets a serialized field, declared on the type or a base type, as the inspector would.</summary>
+	protected static void Set(object target, string field, object value)
+	{
+		for (Type type = target.GetType(); ; type = type.BaseType)
+		{
+			FieldInfo info = type.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			if (null != info) { info.SetValue(target, value); return; }
+		}
+	}
+
+	/// <summary>A new object at (x, 0, z) with the component; a touchable control gets the blank button image.</summary>
+	protected static T Make<T>(string name, float x = 0f, float z = 0f) where T : Component
+	{
+		GameObject gameObject = new GameObject(name);
+		gameObject.transform.position = new Vector3(x, 0f, z);
+		T component = gameObject.AddComponent<T>();
+		if (component is TouchableUI) ((TouchableUI)(object)component).m_imageName = "ButtonImage";
+		return component;
+	}
+
+	/// <summary>The save as its file holds it.</summary>
+	protected static SaveProperty Saved()
+	{
+		SaveProperty saved = new SaveProperty(true);
+		SaveProperty.LoadGameData(SaveProperty.GetSaveFileName(), ref saved);
+		return saved;
+	}
+
+	/// <summary>Opens the lobby screen with its text boxes, buttons and HP gauge set as its scene would; they go in controls by field name.</summary>
+	protected static GameLobby OpenLobby(Dictionary<string, Component> controls = null)
+	{
+		GameLobby lobby = Make<GameLobby>("GameLobby");
+		foreach (FieldInfo field in typeof(GameLobby).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
+		{
+			if (field.FieldType != typeof(TextBox) && field.FieldType != typeof(Button) && field.FieldType != typeof(Gauge))
+				continue;
+			Component control = new GameObject(field.Name).AddComponent(field.FieldType);
+			if (control is Button) ((Button)control).m_imageName = "ButtonImage";
+			if (control is Gauge) ((Gauge)control).m_bar = control.gameObject;
+			field.SetValue(lobby, control);
+			if (null != controls) controls[field.Name] = control;
+		}
+		return lobby;
 	}
 
 	public virtual void Dispose()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using Weldato.Network;
@@ -176,23 +175,6 @@ public class NetworkTests : GameTest
 		Assert.False(m_main.Client.GameServer.IsConnected);
 	}
 
-	/// <summary>Opens the lobby screen with its controls set, as its scene would.</summary>
-	private static void OpenLobby()
-	{
-		GameLobby lobby = new GameObject("GameLobby").AddComponent<GameLobby>();
-		foreach (FieldInfo field in typeof(GameLobby).GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
-		{
-			if (field.FieldType != typeof(TextBox) && field.FieldType != typeof(Button) && field.FieldType != typeof(Gauge))
-				continue;
-			Component control = new GameObject(field.Name).AddComponent(field.FieldType);
-			if (control is Button)
-				((Button)control).m_imageName = "ButtonImage";
-			if (control is Gauge)
-				((Gauge)control).m_bar = control.gameObject;
-			field.SetValue(lobby, control);
-		}
-	}
-
 	[Fact]
 	public void CubicSync_CreditedCubicIsAddedLoggedAndReported_NothingCreditedDisconnects()
 	{
@@ -210,10 +192,10 @@ public class NetworkTests : GameTest
 		Assert.Equal(cubic + 33, m_main.SaveProperty.Cubic.Value);
 		Assert.Equal(0, PlayerPrefs.GetInt("Purchasing"));
 
-		// The log cleared the credit: asked again, nothing is added; with no purchase going, the lobby doesn't ask.
+		// With no purchase going, the lobby doesn't ask; the log cleared the credit: asked again, nothing is added.
 		OpenLobby();
 		Host.Step();
-		Assert.Equal(1, Host.Log.Count(l => l == "GetCubic Success"));
+		Assert.False(m_main.Client.GameServer.IsConnected);
 		m_main.SendGetCubic();
 		Assert.True(Until(() => Host.Log.Count(l => l == "GetCubic Success") == 2 && !m_main.Client.GameServer.IsConnected));
 		Assert.Equal(cubic + 33, m_main.SaveProperty.Cubic.Value);
@@ -228,6 +210,7 @@ public class NetworkTests : GameTest
 		PlayerPrefs.SetInt("Purchasing", (int)Purchase_Phase.Start);
 
 		m_main.SendGetCubic();
+		Assert.True(listener.Server.Poll(1000000, SelectMode.SelectRead));
 		using (Socket server = listener.AcceptSocket())
 		{
 			server.Send(Answer(-2012));
@@ -410,12 +393,12 @@ public class NetworkTests : GameTest
 	[Fact]
 	public void Parser_GivesUpAPartialPacketAfterItsTimeOut()
 	{
-		WithPeer(200, (service, peer, recorder) =>
+		WithPeer(500, (service, peer, recorder) =>
 		{
 			peer.Send(Answer(9002), 0, 9, SocketFlags.None);
 			Pump(service);
 			Assert.True(service.IsConnected);
-			Thread.Sleep(250);
+			Thread.Sleep(500);
 			service.Update();
 			Assert.False(service.IsConnected);
 			Assert.Empty(recorder.m_ids);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -14,34 +13,13 @@ public class ShopTests : GameTest
 	GameShop m_shop;
 	Main m_main;
 
-	public ShopTests()
-	{
-		Touchable.Touchables.Clear();
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		for (Type t = target.GetType(); ; t = t.BaseType)
-		{
-			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			if (null != f) { f.SetValue(target, value); return; }
-		}
-	}
-
-	static T Add<T>(string name) where T : Component
-	{
-		T component = new GameObject(name).AddComponent<T>();
-		if (component is TouchableUI) ((TouchableUI)(object)component).m_imageName = "ButtonImage";
-		return component;
-	}
-
 	static T Panel<T>(string name, int column, int row) where T : ItemSlot
 	{
-		T panel = Add<T>(name);
+		T panel = Make<T>(name);
 		Set(panel, "m_column", column);
 		Set(panel, "m_row", row);
-		Set(panel, "m_previousButton", Add<Button>(name + "Previous"));
-		Set(panel, "m_nextButton", Add<Button>(name + "Next"));
+		Set(panel, "m_previousButton", Make<Button>(name + "Previous"));
+		Set(panel, "m_nextButton", Make<Button>(name + "Next"));
 		return panel;
 	}
 
@@ -61,21 +39,21 @@ public class ShopTests : GameTest
 			m_shop.m_weaponSlot.m_lockSlot.Add(new GameObject("Lock" + i));
 			m_shop.m_weaponSlot.m_emptySlot.Add(new GameObject("Empty" + i));
 		}
-		m_shop.m_shopTab = Add<RadioButton>("ShopTab");
-		m_shop.m_inventoryTab = Add<RadioButton>("InventoryTab");
+		m_shop.m_shopTab = Make<RadioButton>("ShopTab");
+		m_shop.m_inventoryTab = Make<RadioButton>("InventoryTab");
 		m_shop.m_shopTab.Target = m_shop.m_inventoryTab.Target = m_shop;
 		m_shop.m_shopTab.Action = "ShowShop";
 		m_shop.m_inventoryTab.Action = "ShowInventory";
 		m_shop.m_shopTab.Group = m_shop.m_inventoryTab.Group = new List<RadioButton> { m_shop.m_shopTab, m_shop.m_inventoryTab };
-		m_shop.m_goldText = Add<TextBox>("Gold");
-		m_shop.m_cubicText = Add<TextBox>("Cubic");
-		m_shop.m_hudHPGauge = Add<Gauge>("HP");
+		m_shop.m_goldText = Make<TextBox>("Gold");
+		m_shop.m_cubicText = Make<TextBox>("Cubic");
+		m_shop.m_hudHPGauge = Make<Gauge>("HP");
 		m_shop.m_hudHPGauge.m_bar = new GameObject("Bar");
-		m_shop.m_skillPointGauge = Add<FlatGauge>("SP");
-		m_shop.m_buyButton = Add<Button>("BuyButton");
+		m_shop.m_skillPointGauge = Make<FlatGauge>("SP");
+		m_shop.m_buyButton = Make<Button>("BuyButton");
 		m_shop.m_previewPosition = new GameObject("PreviewPosition");
 		m_shop.m_previewPosition.transform.position = new Vector3(100, 0, 0);
-		m_shop.m_cameraScroll = Add<CameraScroll3D>("Camera");
+		m_shop.m_cameraScroll = Make<CameraScroll3D>("Camera");
 		root.active = true;
 	}
 
@@ -110,13 +88,6 @@ public class ShopTests : GameTest
 	{
 		GameObject box = GameObject.Find(name + "(Clone)");
 		return null == box ? null : box.GetComponent<T>();
-	}
-
-	static SaveProperty Saved()
-	{
-		SaveProperty saved = new SaveProperty(true);
-		SaveProperty.LoadGameData(SaveProperty.GetSaveFileName(), ref saved);
-		return saved;
 	}
 
 	static int[] IDs(List<DelegateIntCryptoProperty> items)
@@ -236,7 +207,7 @@ public class ShopTests : GameTest
 		OpenShop(save => { save.AddOwnedItemByID(2); save.HP.Value = 60; });
 		Character knight = m_shop.m_previewCharacter;
 		float ratio = knight.HP.Value / knight.MaxHP.Value;
-		RadioButton drop = Add<RadioButton>("ArmorDrop");
+		RadioButton drop = Make<RadioButton>("ArmorDrop");
 		drop.Option = TouchableOption.DragIn;
 		drop.DragInTarget = m_shop;
 		drop.DragInAction = "EquipArmor";
@@ -258,8 +229,8 @@ public class ShopTests : GameTest
 	{
 		OpenShop(save => { foreach (int id in new[] { 2, 10, 57, 60 }) save.AddOwnedItemByID(id); });
 		Inventory inventory = m_shop.m_inventory;
-		Button previous = (Button)typeof(ItemSlot).GetField("m_previousButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(inventory);
-		Button next = (Button)typeof(ItemSlot).GetField("m_nextButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(inventory);
+		Button previous = GameObject.Find("InventoryPrevious").GetComponent<Button>();
+		Button next = GameObject.Find("InventoryNext").GetComponent<Button>();
 		m_shop.ShowInventory();
 		// 7 icons at 4 per page, in owned order.
 		Assert.Equal(2, inventory.MaxPage);
@@ -320,6 +291,11 @@ public class ShopTests : GameTest
 		Host.Step();
 		Release(Icon(slots, 57).RadioButton, null);
 		Assert.Equal(new[] { 57 }, IDs(m_main.SaveProperty.WeaponsInSlot));
+
+		// Four at most.
+		foreach (int id in new[] { 56, 60, 61, 71 })
+			slots.FillItem(new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(id) });
+		Assert.Equal(new[] { 57, 56, 60, 61 }, IDs(m_main.SaveProperty.WeaponsInSlot));
 	}
 
 	[Fact]

@@ -1,7 +1,8 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -16,11 +17,6 @@ public class StageTests : GameTest
 	private GameArenaLobby m_lobby;
 
 	private SaveProperty Save { get { return m_main.SaveProperty; } }
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
 
 	static GameObject Child(GameObject parent, string name, bool active = true)
 	{
@@ -149,7 +145,6 @@ public class StageTests : GameTest
 		Play(2);
 		Assert.Equal("Tower 99", Message("effect_self_stagestart_message"));
 		Assert.Equal("0/3", m_play.m_monsterCountText.Text);
-		Assert.Equal(Save.Gold.Value.ToString(), m_play.m_hudGold.GetComponent<TextBox>().Text);
 		int gold = Save.Gold.Value;
 
 		KillWave();
@@ -159,6 +154,12 @@ public class StageTests : GameTest
 		Assert.Equal("3/3", m_play.m_monsterCountText.Text);
 		Assert.True(Save.Gold.Value > gold);
 		Assert.True(Save.PlayTime.Value > 0);
+		// The HUD follows the save's gold, cubic and HP.
+		Save.Cubic.Value = 3;
+		Save.HP.Value = m_play.Player.MaxHP.Value / 2;
+		Assert.Equal(Save.Gold.Value.ToString(), m_play.m_hudGold.GetComponent<TextBox>().Text);
+		Assert.Equal("3", m_play.m_hudCubicCount.GetComponent<TextBox>().Text);
+		Assert.Equal(0.5f, m_play.m_hudGuage.GetComponent<Gauge>().m_bar.transform.localScale.x, 3);
 
 		Elevator elevator = GameObject.Find("Elevator(Clone)").GetComponent<Elevator>();
 		Assert.False(m_play.m_stageClear.active);
@@ -291,6 +292,8 @@ public class StageTests : GameTest
 		Assert.Equal(Table<EquipSlotSet>.GetProperty("KnightSet1").Head, Table<ItemProperty>.GetProperty(Save.Helmet.Value).Name);
 
 		KillKnight();
+		Assert.NotEmpty(Monsters());
+		Assert.All(Monsters(), rhs => Assert.Null(rhs.StateManager.GetCurrentState(StateGroupType.AI)));
 		Host.Run(3f);
 		Assert.NotNull(GameObject.Find("ArrestingScene(Clone)"));
 		Host.Run(7f);
@@ -383,7 +386,16 @@ public class StageTests : GameTest
 		Host.Step();
 		Host.Step();
 		Assert.Equal("GameArenaLobby", Application.loadedLevelName);
-		Assert.True(listener.Pending());
+		// The rank goes with the name's first 8 letters and digits.
+		Assert.True(listener.Server.Poll(1000000, SelectMode.SelectRead));
+		using (Socket peer = listener.AcceptSocket())
+		{
+			peer.ReceiveTimeout = 1000;
+			byte[] request = new byte[64];
+			byte[] body = request.Skip(8).Take(peer.Receive(request) - 8).ToArray();
+			Weldato.Security.RC4DeCode(body, 0, body.Length, request.Skip(4).Take(4).ToArray());
+			Assert.Equal("abc12345\0", Encoding.ASCII.GetString(body, 7, body[6]));
+		}
 		listener.Stop();
 		m_main.Client.GameServer.Disconnect();
 		Assert.Equal(m_lobby.m_previewCharacter.MaxHP.Value * 0.1f, Save.HP.Value, 3);

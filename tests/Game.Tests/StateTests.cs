@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -29,20 +28,6 @@ public class StateTests : GameTest
 		public override void TouchMove(TouchResult result) { m_touches.Add("Move"); }
 		public override void DragStart(TouchResult result) { m_touches.Add("DragStart"); }
 		public override void DblTouch(TouchResult result) { m_touches.Add("Dbl"); }
-	}
-
-	static void Set(object target, string field, object value)
-	{
-		target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
-	}
-
-	static T Make<T>(string name, float x = 0f, float z = 0f) where T : Component
-	{
-		GameObject gameObject = new GameObject(name);
-		gameObject.transform.position = new Vector3(x, 0f, z);
-		T component = gameObject.AddComponent<T>();
-		if (component is TouchableUI) ((TouchableUI)(object)component).m_imageName = "ButtonImage";
-		return component;
 	}
 
 	static void Press(float x, bool pressed)
@@ -114,6 +99,10 @@ public class StateTests : GameTest
 		Assert.True(States(main).IsEnable(StateGroupType.Game, StateType.GameMenu));
 		Assert.Equal("GameMenu", Application.loadedLevelName);
 		Assert.True(main == GameObject.Find("GameApplication").GetComponent<Main>());
+		// A full garbage collection every 5 seconds.
+		int collections = System.GC.CollectionCount(2);
+		Host.Run(2.1f);
+		Assert.True(System.GC.CollectionCount(2) > collections);
 
 		// Registering again keeps the current screen.
 		main.RegisterGameState();
@@ -169,25 +158,12 @@ public class StateTests : GameTest
 		Assert.Equal("GameLobby", Application.loadedLevelName);
 	}
 
-	GameLobby MakeLobby(Main main, out Dictionary<string, TextBox> texts, out Button[] buttons, out Gauge gauge)
+	Dictionary<string, Component> m_lobby = new Dictionary<string, Component>();
+	static readonly string[] LobbyButtons = { "m_shopButton", "m_arenaButton", "m_optionButton" };
+
+	string Text(string field)
 	{
-		GameLobby lobby = Make<GameLobby>("GameLobby");
-		texts = new Dictionary<string, TextBox>();
-		foreach (string field in new[] { "m_stageTextBox", "m_clearCountTextBox", "m_totalMonterKillCountTextBox",
-			"m_playTimeTextBoxTextBox", "m_totalAcquiredGoldTextBox", "m_deathCountTextBox" })
-		{
-			texts[field] = Make<TextBox>(field);
-			Set(lobby, field, texts[field]);
-		}
-		buttons = new[] { Make<Button>("Shop"), Make<Button>("Arena"), Make<Button>("Option") };
-		Set(lobby, "m_shopButton", buttons[0]);
-		Set(lobby, "m_arenaButton", buttons[1]);
-		Set(lobby, "m_optionButton", buttons[2]);
-		gauge = Make<Gauge>("HPGauge");
-		gauge.m_bar = new GameObject("Bar");
-		Set(lobby, "m_hudGauge", gauge);
-		Host.Step();
-		return lobby;
+		return ((TextBox)m_lobby[field]).Text;
 	}
 
 	[Fact]
@@ -195,13 +171,11 @@ public class StateTests : GameTest
 	{
 		Main main = StartAtMenu();
 		SaveProperty save = main.SaveProperty;
-		Dictionary<string, TextBox> texts;
-		Button[] buttons;
-		Gauge gauge;
-		GameLobby lobby = MakeLobby(main, out texts, out buttons, out gauge);
+		GameLobby lobby = OpenLobby(m_lobby);
+		Host.Step();
 
-		Assert.Equal("Prologue Stage", texts["m_stageTextBox"].Text);
-		Assert.All(buttons, button => Assert.False(button.gameObject.active));
+		Assert.Equal("Prologue Stage", Text("m_stageTextBox"));
+		Assert.All(LobbyButtons, field => Assert.False(m_lobby[field].gameObject.active));
 		lobby.GoToGamePlay();
 		Assert.True(States(main).IsEnable(StateGroupType.Game, StateType.GamePrologue));
 		Host.Step();
@@ -213,18 +187,19 @@ public class StateTests : GameTest
 		save.TotalAcquiredGold.Value = 400;
 		save.DeathCount.Value = 3;
 		save.PlayTime.Value = 7384f;
-		lobby = MakeLobby(main, out texts, out buttons, out gauge);
+		lobby = OpenLobby(m_lobby);
+		Host.Step();
 
-		Assert.Equal("Tower 96", texts["m_stageTextBox"].Text);
-		Assert.Equal("Clear Count : 2", texts["m_clearCountTextBox"].Text);
-		Assert.Equal("Total Monster Kill Count : 30", texts["m_totalMonterKillCountTextBox"].Text);
-		Assert.Equal("Total Acquired Gold : 400 G", texts["m_totalAcquiredGoldTextBox"].Text);
-		Assert.Equal("Death Count : 3", texts["m_deathCountTextBox"].Text);
-		Assert.Equal("PlayTime : 2:03:04", texts["m_playTimeTextBoxTextBox"].Text);
-		Assert.All(buttons, button => Assert.True(button.gameObject.active));
+		Assert.Equal("Tower 96", Text("m_stageTextBox"));
+		Assert.Equal("Clear Count : 2", Text("m_clearCountTextBox"));
+		Assert.Equal("Total Monster Kill Count : 30", Text("m_totalMonterKillCountTextBox"));
+		Assert.Equal("Total Acquired Gold : 400 G", Text("m_totalAcquiredGoldTextBox"));
+		Assert.Equal("Death Count : 3", Text("m_deathCountTextBox"));
+		Assert.Equal("PlayTime : 2:03:04", Text("m_playTimeTextBoxTextBox"));
+		Assert.All(LobbyButtons, field => Assert.True(m_lobby[field].gameObject.active));
 
 		save.HP.Value = MaxHP(save) / 4f;
-		Assert.Equal(0.25f, gauge.m_bar.transform.localScale.x, 3);
+		Assert.Equal(0.25f, m_lobby["m_hudGauge"].transform.localScale.x, 3);
 
 		lobby.RequestFullVersion();
 		Assert.NotNull(GameObject.Find("RequestFullVersionMessageBox1(Clone)"));
@@ -335,9 +310,7 @@ public class StateTests : GameTest
 		Assert.Equal(resetCount + 1, save.ResetCount.Value);
 		Assert.Equal(MaxHP(save), save.HP.Value);
 		Assert.Empty(main.ArenaSaveProperty.ArenaRecords);
-		SaveProperty loaded = new SaveProperty(true);
-		SaveProperty.LoadGameData(SaveProperty.GetSaveFileName(), ref loaded);
-		Assert.Equal(resetCount + 1, loaded.ResetCount.Value);
+		Assert.Equal(resetCount + 1, Saved().ResetCount.Value);
 
 		option.ShowCredits();
 		Host.QueueSlider(0.9f);
