@@ -8,12 +8,12 @@ using UnityEngine;
 /// </summary>
 public class RadioButton : Button
 {
-	private List<RadioButton> m_group;
-	private TouchableOption m_option = TouchableOption.None;
-	private string m_dragOutAction;
-	private MonoBehaviour m_dragOutTarget;
-	private string m_dragInAction;
-	private MonoBehaviour m_dragInTarget;
+	public List<RadioButton> m_group;
+	public TouchableOption m_option = TouchableOption.None;
+	public string m_dragOutAction;
+	public MonoBehaviour m_dragOutTarget;
+	public string m_dragInAction;
+	public MonoBehaviour m_dragInTarget;
 	private bool m_isFocus;
 
 	public List<RadioButton> Group
