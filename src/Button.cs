@@ -9,6 +9,9 @@ public class Button : TouchableUI
 	public MonoBehaviour m_target;
 	public string m_action;
 	public ReactionType m_reactionType = ReactionType.ButtonUp;
+	// Off for a button whose action takes no parameter, such as the shop's Buy: the action's
+	// overload without one is reached.
+	public bool m_sendParameter = true;
 
 	protected ReactionParameter m_parameter = new ReactionParameter();
 
@@ -67,6 +70,7 @@ public class Button : TouchableUI
 		m_parameter.owner = this;
 		m_parameter.to = touchResult.m_endedTouchable;
 		m_parameter.delta = touchResult.m_deltaPos;
-		target.SendMessage(action, m_parameter);
+		if (m_sendParameter) target.SendMessage(action, m_parameter);
+		else target.SendMessage(action);
 	}
 }

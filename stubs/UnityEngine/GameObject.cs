@@ -82,14 +82,15 @@ namespace UnityEngine
 			foreach (Transform child in m_transform.m_children) child.gameObject.Collect(found, includeInactive);
 		}
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver, false); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		/// <summary>Calls the method on every script of this object that has it.</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value, SendMessageOptions options) { SendMessage(methodName, value, options, true); }
+		/// <summary>Calls the method on every script of this object that has it; a message without a value prefers the method without a parameter.</summary>
+		void SendMessage(string methodName, object value, SendMessageOptions options, bool hasValue)
 		{
 			bool received = false;
 			foreach (Component c in m_components.ToArray())
-				if (c is MonoBehaviour && !c.m_destroyed && Scene.Call(c, methodName, value, true)) received = true;
+				if (c is MonoBehaviour && !c.m_destroyed && Scene.Call(c, methodName, value, hasValue)) received = true;
 			if (!received && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError(string.Format("SendMessage {0} has no receiver!", methodName));
 		}
