@@ -108,11 +108,11 @@ public class WeaponSlot : ItemSlot
             return;
         }
 
-        // Dropping on an icon replaces that slot's weapon; dropping elsewhere appends, up to four
-        // weapons.
-        if (null != to) {
-            ItemIcon toIcon = to.transform.parent.GetComponent<ItemIcon> ();
-            DelegateIntCryptoProperty toCheckJobSlot = m_main.SaveProperty.WeaponsInSlot.Find (rhs => rhs.Value == toIcon.Property.ID);
+        // Dropping on an icon replaces that slot's weapon; dropping elsewhere, such as on a free
+        // slot's mark, appends, up to four weapons.
+        ItemIcon toItemIcon = null == to ? null : to.transform.parent.GetComponent<ItemIcon> ();
+        if (null != toItemIcon) {
+            DelegateIntCryptoProperty toCheckJobSlot = m_main.SaveProperty.WeaponsInSlot.Find (rhs => rhs.Value == toItemIcon.Property.ID);
             toCheckJobSlot.Value = itemProperty.ID;
         } else {
             if (4 == m_main.SaveProperty.WeaponsInSlot.Count) {

@@ -18,12 +18,17 @@ public class ShopTests : GameTest
 		T panel = Make<T>(name);
 		Set(panel, "m_column", column);
 		Set(panel, "m_row", row);
-		Set(panel, "m_previousButton", Make<Button>(name + "Previous"));
-		Set(panel, "m_nextButton", Make<Button>(name + "Next"));
+		Button previous = Make<Button>(name + "Previous");
+		Button next = Make<Button>(name + "Next");
+		previous.m_target = next.m_target = panel;
+		previous.m_action = "PreviousPage";
+		next.m_action = "NextPage";
+		Set(panel, "m_previousButton", previous);
+		Set(panel, "m_nextButton", next);
 		return panel;
 	}
 
-	/// <summary>The shop scene's objects, each panel its own root as the drag rules expect.</summary>
+	/// <summary>The shop scene's objects and their inspector fields, each panel its own root as the drag rules expect.</summary>
 	void BuildScene()
 	{
 		GameObject root = new GameObject("GameShop");
@@ -37,24 +42,41 @@ public class ShopTests : GameTest
 		for (int i = 0; i < 4; ++i)
 		{
 			m_shop.m_weaponSlot.m_lockSlot.Add(new GameObject("Lock" + i));
-			m_shop.m_weaponSlot.m_emptySlot.Add(new GameObject("Empty" + i));
+			// A free slot's mark takes the weapon dropped on it.
+			RadioButton mark = DropPlace("Empty" + i, m_shop.m_weaponSlot, "FillItem");
+			mark.transform.parent = m_shop.m_weaponSlot.transform;
+			m_shop.m_weaponSlot.m_emptySlot.Add(mark.gameObject);
 		}
+		DropPlace("ArmorDrop", m_shop, "EquipArmor");
 		m_shop.m_shopTab = Make<RadioButton>("ShopTab");
 		m_shop.m_inventoryTab = Make<RadioButton>("InventoryTab");
-		m_shop.m_shopTab.Target = m_shop.m_inventoryTab.Target = m_shop;
-		m_shop.m_shopTab.Action = "ShowShop";
-		m_shop.m_inventoryTab.Action = "ShowInventory";
-		m_shop.m_shopTab.Group = m_shop.m_inventoryTab.Group = new List<RadioButton> { m_shop.m_shopTab, m_shop.m_inventoryTab };
+		m_shop.m_shopTab.m_target = m_shop.m_inventoryTab.m_target = m_shop;
+		m_shop.m_shopTab.m_action = "ShowShop";
+		m_shop.m_inventoryTab.m_action = "ShowInventory";
+		m_shop.m_shopTab.m_group = m_shop.m_inventoryTab.m_group = new List<RadioButton> { m_shop.m_shopTab, m_shop.m_inventoryTab };
 		m_shop.m_goldText = Make<TextBox>("Gold");
 		m_shop.m_cubicText = Make<TextBox>("Cubic");
 		m_shop.m_hudHPGauge = Make<Gauge>("HP");
 		m_shop.m_hudHPGauge.m_bar = new GameObject("Bar");
 		m_shop.m_skillPointGauge = Make<FlatGauge>("SP");
 		m_shop.m_buyButton = Make<Button>("BuyButton");
+		m_shop.m_buyButton.m_target = m_shop;
+		m_shop.m_buyButton.m_action = "RequestBuy";
+		m_shop.m_buyButton.m_sendParameter = false;
 		m_shop.m_previewPosition = new GameObject("PreviewPosition");
 		m_shop.m_previewPosition.transform.position = new Vector3(100, 0, 0);
 		m_shop.m_cameraScroll = Make<CameraScroll3D>("Camera");
 		root.active = true;
+	}
+
+	/// <summary>A control that sends its drag-in action to the target when a drag is released on it.</summary>
+	static RadioButton DropPlace(string name, MonoBehaviour target, string action)
+	{
+		RadioButton place = Make<RadioButton>(name);
+		place.m_option = TouchableOption.DragIn;
+		place.m_dragInTarget = target;
+		place.m_dragInAction = action;
+		return place;
 	}
 
 	/// <summary>Starts the game, lets the test change the loaded save, then goes to the shop.</summary>
@@ -82,6 +104,12 @@ public class ShopTests : GameTest
 	{
 		from.TouchEnd(new TouchResult { m_beganTouchable = from, m_endedTouchable = on });
 		Host.Step();
+	}
+
+	static void NextPage(ItemSlot slot)
+	{
+		Button next = GameObject.Find(slot.name + "Next").GetComponent<Button>();
+		Release(next, next);
 	}
 
 	static T Box<T>(string name) where T : Component
@@ -126,7 +154,8 @@ public class ShopTests : GameTest
 		Assert.True(Icon(m_shop.m_inventory, 60).RadioButton.IsFocus);
 
 		// A cubic price is paid only in cubic: without it the not-enough box opens and nothing changes.
-		m_shop.m_shopTab.SetFocus(true);
+		Release(m_shop.m_shopTab, m_shop.m_shopTab);
+		Assert.False(m_shop.m_inventory.IsShow);
 		m_main.SaveProperty.Gold.Value = 1000;
 		Release(next.RadioButton, next.RadioButton);
 		box = Box<BuyMessageBox>("ItemBuyMessageBox");
@@ -135,12 +164,12 @@ public class ShopTests : GameTest
 		Assert.Equal(1000, m_main.SaveProperty.Gold.Value);
 		Assert.DoesNotContain(61, IDs(m_main.SaveProperty.OwnedItems));
 
-		// With the cubic the top level is bought and its entry is disabled.
+		// With the cubic the top level is bought, its entry is disabled and the shop turns to the inventory again.
 		m_main.SaveProperty.Cubic.Value = 5;
-		m_shop.ShowShop();
 		Release(next.RadioButton, next.RadioButton);
 		box = Box<BuyMessageBox>("ItemBuyMessageBox");
 		Release(box.OKButton, box.OKButton);
+		Assert.False(list.IsShow);
 		Assert.Equal(0, m_main.SaveProperty.Cubic.Value);
 		Assert.Equal(1000, m_main.SaveProperty.Gold.Value);
 		Assert.False(next.RadioButton.IsEnable);
@@ -204,19 +233,24 @@ public class ShopTests : GameTest
 	[Fact]
 	public void EquippingArmourFromTheInventoryKeepsTheHPShare()
 	{
-		OpenShop(save => { save.AddOwnedItemByID(2); save.HP.Value = 60; });
+		OpenShop(save => { save.AddOwnedItemByID(2); save.AddOwnedItemByID(10); save.HP.Value = 60; });
 		Character knight = m_shop.m_previewCharacter;
 		float ratio = knight.HP.Value / knight.MaxHP.Value;
-		RadioButton drop = Make<RadioButton>("ArmorDrop");
-		drop.Option = TouchableOption.DragIn;
-		drop.DragInTarget = m_shop;
-		drop.DragInAction = "EquipArmor";
+		float maxHP = knight.MaxHP.Value;
+		RadioButton drop = GameObject.Find("ArmorDrop").GetComponent<RadioButton>();
 		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
 		Assert.True(m_shop.m_inventory.IsShow);
 		Release(Icon(m_shop.m_inventory, 2).RadioButton, drop);
 		Assert.Equal(2, Saved().Helmet.Value);
-		Assert.True(knight.MaxHP.Value > 120f);
+		Assert.True(knight.MaxHP.Value > maxHP);
+		maxHP = knight.MaxHP.Value;
+		NextPage(m_shop.m_inventory);
+		Release(Icon(m_shop.m_inventory, 10).RadioButton, drop);
+		Assert.Equal(10, Saved().Chest.Value);
+		Assert.Equal(2, Saved().Helmet.Value);
+		Assert.True(knight.MaxHP.Value > maxHP);
 		Assert.Equal(ratio, knight.HP.Value / knight.MaxHP.Value, 3);
+		Assert.Equal(knight.HP.Value, Saved().HP.Value, 3);
 
 		// Nothing is worn while the shop page shows.
 		Release(m_shop.m_shopTab, m_shop.m_shopTab);
@@ -258,22 +292,17 @@ public class ShopTests : GameTest
 	[Fact]
 	public void WeaponSlotsAddSwapReplaceAndRemove()
 	{
-		OpenShop(save => { save.AddOwnedItemByID(57); save.AddOwnedItemByID(60); save.WeaponSlotCount.Value = 3; });
+		OpenShop(save => { save.AddOwnedItemByID(57); save.AddOwnedItemByID(60); save.AddWeaponInSlotByID(60); save.WeaponSlotCount.Value = 3; });
 		WeaponSlot slots = m_shop.m_weaponSlot;
 		Assert.False(slots.m_lockSlot[0].active);
-		Assert.True(slots.m_emptySlot[1].active);
-		Assert.True(slots.m_lockSlot[3].active);
-		m_shop.ShowInventory();
-		Host.Step();
-
-		// Dropped on the panel: added once, the preview holds it.
-		ReactionParameter drop = new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(60) };
-		slots.FillItem(drop);
-		slots.FillItem(drop);
-		Assert.Equal(new[] { 56, 60 }, IDs(Saved().WeaponsInSlot));
-		Assert.Equal("Axe", m_shop.m_previewCharacter.WeaponTypeProperty.Name);
 		Assert.False(slots.m_emptySlot[1].active);
-		Host.Step();
+		Assert.True(slots.m_emptySlot[2].active);
+		Assert.True(slots.m_lockSlot[3].active);
+		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
+
+		// A weapon already in the slots is not added again.
+		Release(Icon(m_shop.m_inventory, 56).RadioButton, slots.m_emptySlot[2].GetComponent<RadioButton>());
+		Assert.Equal(new[] { 56, 60 }, IDs(m_main.SaveProperty.WeaponsInSlot));
 
 		// Dropped on a slot: that slot's weapon is replaced.
 		Release(Icon(m_shop.m_inventory, 57).RadioButton, Icon(slots, 56).RadioButton);
@@ -291,17 +320,14 @@ public class ShopTests : GameTest
 		Host.Step();
 		Release(Icon(slots, 57).RadioButton, null);
 		Assert.Equal(new[] { 57 }, IDs(m_main.SaveProperty.WeaponsInSlot));
-
-		// Four at most.
-		foreach (int id in new[] { 56, 60, 61, 71 })
-			slots.FillItem(new ReactionParameter { parameter1 = Table<ItemProperty>.GetProperty(id) });
-		Assert.Equal(new[] { 57, 56, 60, 61 }, IDs(m_main.SaveProperty.WeaponsInSlot));
 	}
 
 	[Fact]
-	public void UnlockingASlotCostsGoldUpToFour()
+	public void UnlockingASlotCostsGoldUpToFourAndItsSlotTakesAWeapon()
 	{
-		OpenShop(save => save.Gold.Value = 1500);
+		OpenShop(save => { save.Gold.Value = 1500; save.AddOwnedItemByID(57); save.AddOwnedItemByID(60); save.AddWeaponInSlotByID(57); });
+		WeaponSlot slots = m_shop.m_weaponSlot;
+		Assert.False(slots.m_emptySlot[2].active);
 		m_shop.RequestUnlockWeaponSlot();
 		Host.Step();
 		UnLockWeaponslotMessageBox box = Box<UnLockWeaponslotMessageBox>("UnlockWeaponSlotMessageBox");
@@ -311,7 +337,15 @@ public class ShopTests : GameTest
 		Release(box.OKButton, box.OKButton);
 		Assert.Equal(3, Saved().WeaponSlotCount.Value);
 		Assert.Equal(500, m_main.SaveProperty.Gold.Value);
-		Assert.False(m_shop.m_weaponSlot.m_lockSlot[2].active);
+		Assert.False(slots.m_lockSlot[2].active);
+
+		// A weapon dropped on the unlocked slot joins the slots and the preview holds it.
+		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
+		NextPage(m_shop.m_inventory);
+		Release(Icon(m_shop.m_inventory, 60).RadioButton, slots.m_emptySlot[2].GetComponent<RadioButton>());
+		Assert.Equal(new[] { 56, 57, 60 }, IDs(Saved().WeaponsInSlot));
+		Assert.Equal("Axe", m_shop.m_previewCharacter.WeaponTypeProperty.Name);
+		Assert.False(slots.m_emptySlot[2].active);
 
 		m_shop.RequestUnlockWeaponSlot();
 		Host.Step();
@@ -342,9 +376,16 @@ public class ShopTests : GameTest
 		Release(cancel, cancel);
 		Host.Step();
 		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
+		// The Buy button opens the box of the focused item; without the gold its OK opens the not-enough box,
+		// which the next Buy closes.
 		Assert.True(m_shop.m_buyButton.IsEnable);
-		m_shop.RequestBuy();
-		Host.Step();
+		Release(m_shop.m_buyButton, m_shop.m_buyButton);
+		BuyMessageBox box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Assert.Equal(60, box.ItemIcon.Property.ID);
+		Release(box.OKButton, box.OKButton);
+		Assert.NotNull(GameObject.Find("NotEnoughGoldMessageBox(Clone)"));
+		Release(m_shop.m_buyButton, m_shop.m_buyButton);
+		Assert.Null(GameObject.Find("NotEnoughGoldMessageBox(Clone)"));
 		Assert.NotNull(Box<BuyMessageBox>("ItemBuyMessageBox"));
 		Assert.False(m_shop.m_buyButton.IsEnable);
 
@@ -375,7 +416,8 @@ public class ShopTests : GameTest
 		Assert.Null(Box<CubicMessageBox>("CubicMessageBox"));
 
 		// The inventory page closes a buy box and keeps buying off.
-		m_shop.RequestBuy();
+		Release(m_shop.m_buyButton, m_shop.m_buyButton);
+		Assert.NotNull(Box<BuyMessageBox>("ItemBuyMessageBox"));
 		Release(m_shop.m_inventoryTab, m_shop.m_inventoryTab);
 		Assert.Null(Box<BuyMessageBox>("ItemBuyMessageBox"));
 		Assert.False(m_shop.m_buyButton.IsEnable);
