@@ -98,6 +98,11 @@ public class StageManager : MonoBehaviour
     public void SpawnMonster(string kind, Vector3 position)
     {
         Character monster = GameObjectGenerator.Instance.GenerateCharacter(kind);
+        // The generator gives nothing for a kind with no row, such as the development window's "None".
+        if (null == monster)
+        {
+            return;
+        }
         monster.Initialize(null, kind, LayerMask.NameToLayer("Hostile"));
         monster.transform.position = position;
 

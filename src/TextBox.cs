@@ -24,10 +24,12 @@ public class TextBox : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Seconds as m:ss.ff between the prefix and the suffix, e.g. 75.5 gives "1:15.50".
+	/// Seconds as m:ss.ff between the prefix and the suffix, e.g. 75.5 gives "1:15.50" and -11.57 gives "-0:11.57".
 	/// </summary>
 	public void SetTextByTime(string prefix, float seconds, string suffix = "")
 	{
-		m_text = string.Format("{0}{1}:{2:00.00}{3}", prefix, (int)(seconds / 60), seconds % 60, suffix);
+		string sign = seconds < 0 ? "-" : "";
+		seconds = Mathf.Abs(seconds);
+		m_text = string.Format("{0}{1}{2}:{3:00.00}{4}", prefix, sign, (int)(seconds / 60), seconds % 60, suffix);
 	}
 }

@@ -164,6 +164,11 @@ public class NetworkTests : GameTest
 		next.Target.SendMessage(next.Action);
 		Assert.True(Until(() => rows[0].Text == "11. Low8  Wave 3  28.000s"));
 		Assert.Equal("", rows[1].Text);
+
+		Button close = board.transform.FindChild("CloseButton").GetComponent<Button>();
+		close.Target.SendMessage(close.Action);
+		Host.Step();
+		Assert.Null(GameObject.Find("RankingBoard(Clone)"));
 	}
 
 	[Fact]

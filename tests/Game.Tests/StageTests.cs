@@ -340,7 +340,7 @@ public class StageTests : GameTest
 	public void ArenaWavesRecordTimesAndReward()
 	{
 		EnterArena();
-		m_main.ArenaSaveProperty.AddArenaRecord("Default", 202, 0.5f);
+		m_main.ArenaSaveProperty.AddArenaRecord("Default", 202, 30f);
 		Assert.Equal("Wave 1", Message("effect_self_stagestart_message"));
 		int gold = Save.Gold.Value;
 		ClearStage();
@@ -351,15 +351,20 @@ public class StageTests : GameTest
 		Assert.Single(m_main.ArenaSaveProperty.ArenaRecords["Default"], rhs => rhs.StageIndex.Value == 201);
 
 		Host.Run(3.5f);
+		Assert.Null(GameObject.Find("effect_self_reward_item_message(Clone)"));
 		Assert.Equal(202, m_play.m_stageManager.StageNumber);
-		Assert.Equal("Record\n0:00.50", GameObject.Find("Record").GetComponent<TextBox>().Text);
+		Assert.Equal("Record\n0:30.00", GameObject.Find("Record").GetComponent<TextBox>().Text);
 		Assert.Equal("Wave 2", Message("effect_self_stagestart_message"));
 		ClearStage();
 		Host.Step();
 		Assert.Equal(0, (Save.Gold.Value - gold) % 100);
 		Assert.True(Save.Gold.Value - gold >= 200);
+		// Faster than the record: the difference is negative.
+		Assert.Matches(@"^\(-0:\d\d\.\d\d\)$", GameObject.Find("Difference").GetComponent<TextBox>().Text);
 		ArenaRecord record = m_main.ArenaSaveProperty.ArenaRecords["Default"].Find(rhs => rhs.StageIndex.Value == 202);
-		Assert.Equal(0.5f, record.ClearTime.Value);
+		Assert.True(record.ClearTime.Value < 30f);
+		Host.Run(3.5f);
+		Assert.Null(GameObject.Find("effect_self_reward_gold_message(Clone)"));
 	}
 
 	[Fact]
@@ -424,7 +429,11 @@ public class StageTests : GameTest
 		Host.Step();
 		Assert.Contains("TotalWave : 2   CurrentWave : 1", Host.Labels);
 
+		// The monster list starts on "None": Generate adds nothing.
 		int count = Monsters().Count;
+		Host.Click("Generate");
+		Host.Step();
+		Assert.Equal(count, Monsters().Count);
 		Host.Click("Goblin");
 		Host.Step();
 		Host.Click("Generate");
