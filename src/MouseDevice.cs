@@ -16,7 +16,7 @@ public class MouseDevice : InputDevice
     	
 	public MouseDevice() : base(InputDeviceType.Mouse) {}
 	
-	private void OnLeftBtnDown() {
+	protected void OnLeftBtnDown() {
 		// Touchables are sorted by ascending z just before this runs, so Find returns the hit with
 		// the lowest z.
 		Touchable taregtTouchable = Touchable.Touchables.Find( (rhs) => { return rhs.HitTest(m_touchResult); } );
@@ -40,7 +40,7 @@ public class MouseDevice : InputDevice
 		m_touchResult.m_beganTouchable = taregtTouchable;
 	}
 	
-	private void OnLeftBtnUp() {
+	protected void OnLeftBtnUp() {
 		// A release with no recorded press, such as one that started off every Touchable, is
 		// ignored.
 		if(null == m_touchResult.m_beganTouchable) return;
@@ -58,7 +58,7 @@ public class MouseDevice : InputDevice
 		
 	}
 	
-	private void OnLeftBtnPressed() {
+	protected void OnLeftBtnPressed() {
 		if(null == m_touchResult.m_beganTouchable) return;
 		
 		// A held button that has not moved this frame sends neither DragStart nor TouchMove.

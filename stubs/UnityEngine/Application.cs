@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: platform and folders set by the host; OpenURL prints the address in place of
-// the system browser; LoadLevel happens at the end of the frame.
+// the system browser; LoadLevel happens at the end of the frame; Quit is recorded and ends the host's run.
 using System;
 
 namespace UnityEngine
@@ -8,6 +8,7 @@ namespace UnityEngine
 	{
 		internal static string s_dataPath = "", s_persistentDataPath = "", s_loadedLevelName = "";
 		internal static RuntimePlatform s_platform = RuntimePlatform.WindowsPlayer;
+		internal static bool s_hasQuit;
 
 		public static RuntimePlatform platform { get { return s_platform; } }
 		public static string dataPath { get { return s_dataPath; } }
@@ -17,5 +18,6 @@ namespace UnityEngine
 		public static void LoadLevel(string name) { Scene.s_levelToLoad = name; }
 		public static void LoadLevel(int index) { LoadLevel(index.ToString()); }
 		public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); Host.OpenedUrls.Add(url); }
+		public static void Quit() { Console.WriteLine("Quit"); s_hasQuit = true; }
 	}
 }

@@ -13,6 +13,7 @@ namespace UnityEngine
 		public static List<string> OpenedUrls = new List<string>();
 		public static List<string> Sounds = new List<string>();
 		public static List<string> Labels { get { return GUI.s_labels; } }
+		public static bool HasQuit { get { return Application.s_hasQuit; } }
 
 		public static string DataPath { get { return Application.s_dataPath; } set { Application.s_dataPath = value; } }
 		public static string PersistentDataPath { get { return Application.s_persistentDataPath; } set { Application.s_persistentDataPath = value; } }
@@ -32,6 +33,7 @@ namespace UnityEngine
 			GUI.Clear();
 			Log.Clear(); OpenedUrls.Clear(); Sounds.Clear();
 			Application.s_loadedLevelName = "";
+			Application.s_hasQuit = false;
 			LevelLoader = null;
 			Platform = RuntimePlatform.WindowsPlayer;
 			ScreenWidth = 960; ScreenHeight = 640;
@@ -50,10 +52,10 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
-		/// <summary>Steps frames for that many seconds of frame time.</summary>
+		/// <summary>Steps frames for that many seconds of frame time, or until the game quits.</summary>
 		public static void Run(float seconds)
 		{
-			for (int i = (int)Math.Round(seconds / FrameSeconds); i > 0; i--) Step();
+			for (int i = (int)Math.Round(seconds / FrameSeconds); i > 0 && !HasQuit; i--) Step();
 		}
 
 		public static void Click(string caption) { GUI.s_clicks.Add(caption); }

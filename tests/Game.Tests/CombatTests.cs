@@ -360,17 +360,20 @@ public class CombatTests : GameTest
         Host.Run(3f);
         Assert.Equal(600, camera.transform.position.x, 0);
 
-        GameObject device = new GameObject("Mouse");
-        device.AddComponent<MouseDevice>().m_camera = device.AddComponent<Camera>();
+        // On Android the stick follows the finger that pressed it, whatever another finger does.
+        Host.Platform = RuntimePlatform.Android;
+        MakeInputDevices();
         Joystick stick = new GameObject("Stick").AddComponent<Joystick>();
         stick.m_imageName = "ButtonImage";
         stick.m_virtualInput = m_controller.m_controlledVirtualInput;
         Host.Step();
-        Host.SetMouse(new Vector3(10, 20, 0), true);
+        TouchAt(1, 50, 20, TouchPhase.Began);
+        Assert.Equal(0, m_controller.m_controlledVirtualInput.GetInputValue(InputStateType.Horizontal));
+        Host.SetTouches(new Touch { fingerId = 2, position = new Vector2(10, 20), phase = TouchPhase.Began },
+            new Touch { fingerId = 1, position = new Vector2(90, 20), phase = TouchPhase.Moved });
         Host.Step();
-        Assert.Equal(-40 / 50f, m_controller.m_controlledVirtualInput.GetInputValue(InputStateType.Horizontal), 3);
-        Host.SetMouse(new Vector3(10, 20, 0), false);
-        Host.Step();
+        Assert.Equal(40 / 50f, m_controller.m_controlledVirtualInput.GetInputValue(InputStateType.Horizontal), 3);
+        TouchAt(1, 90, 20, TouchPhase.Ended);
         Assert.Equal(0, m_controller.m_controlledVirtualInput.GetInputValue(InputStateType.Horizontal));
 
         // A skill slot button sends its skill's ID to the input controller; the knight uses the skill.
@@ -385,10 +388,7 @@ public class CombatTests : GameTest
         slot.Owner = knight;
         int sp = knight.SkillPoint.Value;
         Host.Run(0.2f);
-        Host.SetMouse(new Vector3(310, 10, 0), true);
-        Host.Step();
-        Host.SetMouse(new Vector3(310, 10, 0), false);
-        Host.Step();
+        Tap(310, 10);
         Host.Step();
         Assert.True(IsIn(knight, StateType.Skill));
         Assert.Equal(sp - knight.CurrentAvaliableSkills.Value[0].Cost, knight.SkillPoint.Value);

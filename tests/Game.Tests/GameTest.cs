@@ -54,6 +54,28 @@ public abstract class GameTest : IDisposable
 		return component;
 	}
 
+	/// <summary>The UI camera with the mouse and touch devices, as the scenes place them.</summary>
+	protected static MouseDevice MakeInputDevices()
+	{
+		MouseDevice mouse = Make<MouseDevice>("UICamera");
+		mouse.m_camera = mouse.gameObject.AddComponent<Camera>();
+		mouse.gameObject.AddComponent<TouchDevice>().m_camera = mouse.m_camera;
+		return mouse;
+	}
+
+	/// <summary>A finger at (x, y) in that phase for one frame.</summary>
+	protected static void TouchAt(int fingerId, float x, float y, TouchPhase phase)
+	{
+		Host.SetTouches(new Touch { fingerId = fingerId, position = new Vector2(x, y), phase = phase });
+		Host.Step();
+	}
+
+	protected static void Tap(float x, float y)
+	{
+		TouchAt(1, x, y, TouchPhase.Began);
+		TouchAt(1, x, y, TouchPhase.Ended);
+	}
+
 	/// <summary>The save as its file holds it.</summary>
 	protected static SaveProperty Saved()
 	{

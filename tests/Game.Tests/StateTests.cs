@@ -50,13 +50,6 @@ public class StateTests : GameTest
 		Host.Step();
 	}
 
-	static MouseDevice MakeMouse()
-	{
-		MouseDevice mouse = Make<MouseDevice>("UICamera");
-		mouse.m_camera = mouse.gameObject.AddComponent<Camera>();
-		return mouse;
-	}
-
 	static float MaxHP(SaveProperty save)
 	{
 		return Table<CharacterProperty>.GetProperty("Knight").HP * (1f
@@ -139,12 +132,13 @@ public class StateTests : GameTest
 	[Fact]
 	public void MenuStartButtonGoesToTheLobbyAndWeldatoButtonsOpenTheirPages()
 	{
+		Host.Platform = RuntimePlatform.Android;
 		Main main = StartAtMenu();
 		GameMenu menu = Make<GameMenu>("GameMenu");
 		Button start = Make<Button>("Start", 200f);
 		start.Target = menu;
 		start.Action = "StartGame";
-		MakeMouse();
+		MakeInputDevices();
 		Host.Step();
 
 		menu.OpenWeldatoOn();
@@ -153,7 +147,10 @@ public class StateTests : GameTest
 		Assert.Equal(3, Host.OpenedUrls.Count);
 		Assert.Contains("deviceid=test-device&gameid=0007&platform=0404", Host.OpenedUrls[2]);
 
+		// On Android the mouse is off and a touch presses the button.
 		Click(200f);
+		Assert.Equal("GameMenu", Application.loadedLevelName);
+		Tap(210f, 10f);
 		Assert.True(States(main).IsEnable(StateGroupType.Game, StateType.GameLobby));
 		Assert.Equal("GameLobby", Application.loadedLevelName);
 	}
@@ -239,7 +236,7 @@ public class StateTests : GameTest
 		option.m_creditContents.active = false;
 		joystick = Make<Joystick>("MoveController", 400f);
 		option.m_moveController = joystick.gameObject;
-		MakeMouse();
+		MakeInputDevices();
 		return option;
 	}
 
@@ -340,11 +337,14 @@ public class StateTests : GameTest
 		Back();
 		Assert.Same(box, main.m_quitMessageBox);
 
-		// Once closed, the next back key opens a new one.
-		Object.Destroy(box);
-		Host.Step();
-		main.OpenQuitGameMessageBox();
+		// Its cancel button closes it and the next back key opens a new one; its quit button quits the game.
+		MakeInputDevices();
+		Tap(520f, 200f);
+		Assert.True(null == main.m_quitMessageBox);
+		Back();
 		Assert.True(null != main.m_quitMessageBox);
+		Tap(260f, 200f);
+		Assert.True(Host.HasQuit);
 	}
 
 	[Fact]
@@ -356,7 +356,7 @@ public class StateTests : GameTest
 		Probe other = Make<Probe>("Other", 200f);
 		back.Target = front.Target = other.Target = receiver;
 		back.Action = front.Action = other.Action = "Hit";
-		MakeMouse();
+		MakeInputDevices();
 		Host.Step();
 
 		// Press, drag, release: the pressed control gets them all and fires on itself only.
@@ -397,7 +397,7 @@ public class StateTests : GameTest
 		RadioButton first = Make<RadioButton>("First", 0f);
 		RadioButton second = Make<RadioButton>("Second", 200f);
 		first.Group = second.Group = new List<RadioButton> { first, second };
-		MakeMouse();
+		MakeInputDevices();
 		Host.Step();
 
 		Click(0f);
