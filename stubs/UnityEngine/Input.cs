@@ -18,10 +18,10 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) { return Now(key.ToString()); }
 		public static bool GetKeyUp(KeyCode key) { return !Now(key.ToString()) && Before(key.ToString()); }
-		/// <summary>No virtual buttons: the host sets keys, axes, the mouse and touches.</summary>
-		public static bool GetButton(string name) { return false; }
-		public static bool GetButtonDown(string name) { return false; }
-		public static bool GetButtonUp(string name) { return false; }
+		/// <summary>The engine's default input settings: "Fire1" is the left mouse button.</summary>
+		public static bool GetButton(string name) { return "Fire1" == name && GetMouseButton(0); }
+		public static bool GetButtonDown(string name) { return "Fire1" == name && GetMouseButtonDown(0); }
+		public static bool GetButtonUp(string name) { return "Fire1" == name && GetMouseButtonUp(0); }
 		public static bool GetMouseButton(int button) { return Now("mouse:" + button); }
 		public static bool GetMouseButtonDown(int button) { return Now("mouse:" + button) && !Before("mouse:" + button); }
 		public static bool GetMouseButtonUp(int button) { return !Now("mouse:" + button) && Before("mouse:" + button); }

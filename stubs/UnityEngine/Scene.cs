@@ -94,9 +94,16 @@ namespace UnityEngine
 			foreach (Transform child in go.transform.m_children.ToArray()) RefreshTree(child.gameObject);
 		}
 
-		/// <summary>One frame: Start/Update, due Invokes, OnGUI, then destruction and a requested level load.</summary>
+		/// <summary>One frame: the pending Starts, then Update, due Invokes, OnGUI, then destruction and a requested level load.</summary>
 		internal static void Step()
 		{
+			foreach (GameObject go in s_objects.ToArray())
+				foreach (Component c in go.m_components.ToArray())
+					if (c is MonoBehaviour && ((Behaviour)c).m_isEnabledNow && !c.m_destroyed && !((MonoBehaviour)c).m_started)
+					{
+						((MonoBehaviour)c).m_started = true;
+						Call(c, "Start");
+					}
 			foreach (GameObject go in s_objects.ToArray())
 				foreach (Component c in go.m_components.ToArray())
 					if (c is Behaviour && ((Behaviour)c).m_isEnabledNow && !c.m_destroyed) c.Tick();

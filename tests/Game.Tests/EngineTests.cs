@@ -265,6 +265,18 @@ public class EngineTests : GameTest
 	}
 
 	[Fact]
+	public void InputTestLogsFire1FromTheLeftMouseButton()
+	{
+		Make<InputTest>("InputTest");
+		Host.SetMouse(Vector3.zero, true);
+		Host.Step();
+		Host.SetMouse(Vector3.zero, false);
+		Host.Step();
+		Assert.Contains("Button True ButtonDown True ButtonUp False", Host.Log);
+		Assert.Contains("Button False ButtonDown False ButtonUp True", Host.Log);
+	}
+
+	[Fact]
 	public void AssetBundleLoadsRunFiveAtATimeAndReachTheirCallbacks()
 	{
 		List<string> loaded = new List<string>();

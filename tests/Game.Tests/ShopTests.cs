@@ -106,6 +106,14 @@ public class ShopTests : GameTest
 		Host.Step();
 	}
 
+	static void Click(Vector3 position)
+	{
+		Host.SetMouse(position, true);
+		Host.Step();
+		Host.SetMouse(position, false);
+		Host.Step();
+	}
+
 	static void NextPage(ItemSlot slot)
 	{
 		Button next = GameObject.Find(slot.name + "Next").GetComponent<Button>();
@@ -395,13 +403,15 @@ public class ShopTests : GameTest
 		CubicMessageBox cubic = Box<CubicMessageBox>("CubicMessageBoxAndroid");
 		Assert.Same(m_shop, cubic.Target);
 
-		// A cubic set goes to the purchase with the box as its observer; off the iPhone the pay method is asked.
-		Button buy10 = cubic.transform.FindChild("Cubic10").GetComponent<Button>();
-		Release(buy10, buy10);
+		// A cubic set goes to the purchase with the box as its observer; off the iPhone the pay method is asked,
+		// in a box in front of the cubic box that takes a click the next frame.
+		MakeInputDevices();
+		Click(new Vector3(260, 280, 0));
 		InAppPurchase purchase = m_main.GetComponent<InAppPurchase>();
 		Assert.Same(cubic, purchase.Observer);
 		Assert.Equal(1, SelectPayMethodMessageBox.selectedItemID);
-		Assert.NotNull(GameObject.Find("SelectPayMethodMessageBox(Clone)"));
+		Click(new Vector3(520, 200, 0));
+		Assert.EndsWith("itemid=1&paytype=2", Host.OpenedUrls.Single());
 
 		m_shop.RequestUnlockWeaponSlot();
 		Host.Step();
