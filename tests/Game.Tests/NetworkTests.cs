@@ -171,6 +171,32 @@ public class NetworkTests : GameTest
 		Assert.Null(GameObject.Find("RankingBoard(Clone)"));
 	}
 
+	/// <summary>A server that takes the next connection and resets it.</summary>
+	private static void Reset(TcpListener listener)
+	{
+		using (Socket peer = listener.AcceptSocket())
+			peer.LingerState = new LingerOption(true, 0);
+		Thread.Sleep(100);
+	}
+
+	[Fact]
+	public void ResetConnection_TheGameGoesOnDisconnected()
+	{
+		StartWithServer(false);
+		TcpListener listener = new TcpListener(IPAddress.Loopback, m_main.Client.GameServer.m_port);
+		listener.Start();
+
+		// Reset before a send, then before a receive.
+		m_main.SendGetCubic();
+		Reset(listener);
+		m_main.SendSetCubicLog();
+		Assert.False(m_main.Client.GameServer.IsConnected);
+		m_main.SendGetCubic();
+		Reset(listener);
+		Assert.True(Until(() => !m_main.Client.GameServer.IsConnected));
+		listener.Stop();
+	}
+
 	[Fact]
 	public void BuyLog_ReachesTheServer()
 	{

@@ -62,7 +62,17 @@ namespace Weldato.Network
 
 		public int Send(byte[] buffer, int length)
 		{
-			return m_socket.Send(buffer, 0, length, SocketFlags.None);
+			try
+			{
+				return m_socket.Send(buffer, 0, length, SocketFlags.None);
+			}
+			catch (SocketException e)
+			{
+				// A connection the server reset is lost, as one it closes.
+				Debug.Log("Send failed : " + e.Message);
+				Disconnect();
+				return 0;
+			}
 		}
 
 		public void Update()
@@ -71,16 +81,26 @@ namespace Weldato.Network
 				return;
 
 			int received = 0;
-			if (m_socket.Poll(0, SelectMode.SelectRead))
+			try
 			{
-				byte[] stream = m_packetParser.RecvStream;
-				received = m_socket.Receive(stream, m_packetParser.RecvByte, stream.Length - m_packetParser.RecvByte, SocketFlags.None);
-				// Readable with nothing to read: the server closed the connection.
-				if (0 == received)
+				if (m_socket.Poll(0, SelectMode.SelectRead))
 				{
-					Disconnect();
-					return;
+					byte[] stream = m_packetParser.RecvStream;
+					received = m_socket.Receive(stream, m_packetParser.RecvByte, stream.Length - m_packetParser.RecvByte, SocketFlags.None);
+					// Readable with nothing to read: the server closed the connection.
+					if (0 == received)
+					{
+						Disconnect();
+						return;
+					}
 				}
+			}
+			catch (SocketException e)
+			{
+				// A connection the server reset is lost, as one it closes.
+				Debug.Log("Receive failed : " + e.Message);
+				Disconnect();
+				return;
 			}
 
 			// Process cuts out one packet per call, so it runs again while that shortens what is left;
