@@ -306,7 +306,7 @@ public class NetworkTests : GameTest
 		button.Target.SendMessage(button.Action);
 		Host.Step();
 
-		Assert.Equal("https://payment.example/default.aspx?gameid=0007&platform=0404&deviceid=test-device&itemid=3&paytype=" + payType, Host.OpenedUrls.Single());
+		Assert.Equal("https://payment.example/default.aspx?gameid=0007&platform=0405&deviceid=test-device&itemid=3&paytype=" + payType, Host.OpenedUrls.Single());
 		Assert.Equal((int)Purchase_Phase.Start, PlayerPrefs.GetInt("Purchasing"));
 		Assert.Null(GameObject.Find("SelectPayMethodMessageBox(Clone)"));
 	}

@@ -177,11 +177,17 @@ public class StageTests : GameTest
 	public void ReviewStageOpensTheReviewBoxOnlyOnTheFirstClear()
 	{
 		Play(30);
-		m_main.GetComponent<InAppPurchase>().ProductID.platformID = "0405";
+		int cubic = Save.Cubic.Value;
 		m_play.GoToGameLobbyForSuccess();
 		Assert.True(m_play.m_reviewMessageBox.active);
 		Assert.Equal(30, Save.Stage.Value);
+		// The box's review answer opens the market page and leads on.
+		m_play.SendMessage("ReviewGame");
+		Assert.Equal(31, Save.Stage.Value);
+		Assert.Equal(cubic + 3, Save.Cubic.Value);
+		Assert.Contains("market://details?id=com.example.game", Host.OpenedUrls);
 
+		Save.Stage.Value = 30;
 		Save.ClearCount.Value = 1;
 		m_play.GoToGameLobbyForSuccess();
 		Assert.Equal(31, Save.Stage.Value);

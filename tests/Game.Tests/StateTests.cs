@@ -145,7 +145,7 @@ public class StateTests : GameTest
 		menu.OpenWeldatoForum();
 		menu.OpenWeldatoMoreGames();
 		Assert.Equal(3, Host.OpenedUrls.Count);
-		Assert.Contains("deviceid=test-device&gameid=0007&platform=0404", Host.OpenedUrls[2]);
+		Assert.Contains("deviceid=test-device&gameid=0007&platform=0405", Host.OpenedUrls[2]);
 
 		// On Android the mouse is off and a touch presses the button.
 		Click(200f);
