@@ -132,6 +132,15 @@ public class Character : MonoBehaviour
     }
 
     /// <summary>
+    /// A character starts with no kills; Initialize leaves the count, which the game resets, so a
+    /// resurrected knight keeps his.
+    /// </summary>
+    public void Awake()
+    {
+        m_monsterKillCount.Value = 0;
+    }
+
+    /// <summary>
     /// The knight (a save given) wears the save's helmet, chest and first slotted weapon and takes
     /// its HP and SP from the save; a monster wears its equip set and starts at full HP.
     /// </summary>
@@ -143,7 +152,6 @@ public class Character : MonoBehaviour
         m_zoneManager = new ZoneManager(this);
         m_isInvincible = false;
         m_weaponIndex = 0;
-        m_monsterKillCount.Value = 0;
 
         if (null != saveProperty)
         {

@@ -229,6 +229,7 @@ public class StageTests : GameTest
 	{
 		Play(2);
 		Save.Cubic.Value = 1;
+		KillWave();
 		KillKnight();
 		Assert.True(m_play.m_stageFail.active);
 
@@ -239,6 +240,8 @@ public class StageTests : GameTest
 		Assert.Equal(m_play.Player.MaxHP.Value, Save.HP.Value);
 		Host.Step();
 		Assert.True(m_play.Player.gameObject.active);
+		// The resurrected knight keeps his kills.
+		Assert.Equal("2/3", m_play.m_monsterCountText.Text);
 	}
 
 	[Fact]
