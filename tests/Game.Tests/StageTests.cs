@@ -289,8 +289,10 @@ public class StageTests : GameTest
 		Assert.NotEmpty(Monsters());
 	}
 
-	[Fact]
-	public void PrologueArrestResetsTheSaveAndStartsPlay()
+	[Theory]
+	[InlineData(false)]
+	[InlineData(true)]
+	public void PrologueArrestResetsTheSaveAndStartsPlay(bool won)
 	{
 		Start(5);
 		Save.Gold.Value = 777;
@@ -300,10 +302,15 @@ public class StageTests : GameTest
 		Assert.Equal("Prologue", Message("effect_self_stagestart_message"));
 		Assert.Equal(Table<EquipSlotSet>.GetProperty("KnightSet1").Head, Table<ItemProperty>.GetProperty(Save.Helmet.Value).Name);
 
-		KillKnight();
-		Assert.NotEmpty(Monsters());
-		Assert.All(Monsters(), rhs => Assert.Null(rhs.StateManager.GetCurrentState(StateGroupType.AI)));
-		Host.Run(3f);
+		if (won)
+			ClearStage();
+		else
+		{
+			KillKnight();
+			Assert.NotEmpty(Monsters());
+			Assert.All(Monsters(), rhs => Assert.Null(rhs.StateManager.GetCurrentState(StateGroupType.AI)));
+		}
+		Host.Run(3.5f);
 		Assert.NotNull(GameObject.Find("ArrestingScene(Clone)"));
 		Host.Run(7f);
 		Assert.Equal("GamePlay", Application.loadedLevelName);
