@@ -230,7 +230,7 @@ public class CombatTests : GameTest
         SaveProperty save;
         Character knight = Fight();
         save = m_main.SaveProperty;
-        save.AddWeaponInSlotByID(Table<ItemProperty>.GetProperty("Axe1").ID);
+        save.AddWeaponInSlotByID(Table<ItemProperty>.GetProperty("Axe2").ID);
         int sp = knight.SkillPoint.Value;
         Character goblin = Monster("Goblin", 600, false);
 
@@ -267,7 +267,7 @@ public class CombatTests : GameTest
         Host.Step();
         Assert.True(IsIn(knight, StateType.ChangeWeapon));
         Assert.Equal("Axe", knight.WeaponTypeProperty.Name);
-        Assert.Equal("PowerStrike", knight.CurrentAvaliableSkills.Value[0].Name);
+        Assert.Equal("PowerStrike2", knight.CurrentAvaliableSkills.Value[0].Name);
     }
 
     [Fact]

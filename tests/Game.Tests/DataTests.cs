@@ -110,7 +110,7 @@ public class DataTests : GameTest
         Assert.Equal(2, ItemTable.GetProperty(ItemType.Armor, ItemKind.Helmet, 2).ID);
         Assert.Null(ItemTable.GetProperty(ItemType.Armor, ItemKind.Helmet, 3));
         Assert.Null(ItemTable.GetPairItem(0));
-        Assert.Null(SkillTable.GetSkill(SkillType.Whirlwind, 2));
+        Assert.Null(SkillTable.GetSkill(SkillType.Whirlwind, 3));
 
         List<ArenaProperty> waves = ArenaTable.GetArenaProperties("Default");
         Assert.Equal(new[] { 201, 202, 203 }, waves.ConvertAll(rhs => rhs.StageIndex));

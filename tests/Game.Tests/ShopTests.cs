@@ -167,6 +167,7 @@ public class ShopTests : GameTest
 		m_main.SaveProperty.Gold.Value = 1000;
 		Release(next.RadioButton, next.RadioButton);
 		box = Box<BuyMessageBox>("ItemBuyMessageBox");
+		Assert.Equal("PowerStrike2", box.SkillIcon1.Property.Name);
 		Release(box.OKButton, box.OKButton);
 		Assert.NotNull(GameObject.Find("NotEnoughCubicMessageBox(Clone)"));
 		Assert.Equal(1000, m_main.SaveProperty.Gold.Value);
