@@ -7,7 +7,8 @@ using UnityEngine;
 /// its AI set whose AI row's conditions hold, by the set's probabilities, and carries out the row's
 /// Action: "Move" (the approach state), "Attack", "Skill" (the skill named by Parameter) or "Idle"
 /// (waits Parameter seconds).
-/// Condition values left out of a row (0, or the enum's first value) always hold.
+/// Condition values left out of a row (0, or the enum's first value) always hold; a "Move" row's
+/// distance also holds while the target is off its line, out of the first blow's reach along z.
 /// </summary>
 public class AIIdleState : State
 {
@@ -77,11 +78,20 @@ public class AIIdleState : State
             && (default(ZoneType) == ai.ZoneOfMine || target.ZoneManager.GetZone(transform.position) == ai.ZoneOfMine)
             && (default(ZoneType) == ai.ZoneOfTarget || character.ZoneManager.GetZone(target.transform.position) == ai.ZoneOfTarget)
             && (0 == ai.LeftSPGreater || character.SkillPoint.Value > ai.LeftSPGreater)
-            && GameUtil.GetDistanceX(transform, target.transform) > ai.DistanceGreater
+            && (GameUtil.GetDistanceX(transform, target.transform) > ai.DistanceGreater || ("Move" == ai.Action && IsOffTheLine(character, target)))
             && (0 == ai.UseCount || !m_useCounts.TryGetValue(ai.ID, out count) || count < ai.UseCount)
             && (0 == ai.CoolTime || !m_useTimes.TryGetValue(ai.ID, out time) || Time.time - time >= ai.CoolTime)
             && (default(StateType) == ai.StateInRecord || (null != targetState && targetState.StateType == ai.StateInRecord))
             && (default(StateType) == ai.MyStateName || character.StateManager.IsEnable(StateGroupType.Character, ai.MyStateName));
+    }
+
+    /// <summary>
+    /// Whether the target stands along z out of the reach of the character's first blow.
+    /// </summary>
+    private static bool IsOffTheLine(Character character, Character target)
+    {
+        TriggerShapeProperty shape = Table<TriggerShapeProperty>.GetProperty(character.WeaponTypeProperty.GetDamageData(1).shape);
+        return Mathf.Abs(character.transform.position.z - target.transform.position.z) > (shape.Depth + target.Collider.bounds.size.z) / 2;
     }
 
     /// <summary>

@@ -291,6 +291,12 @@ public class CombatTests : GameTest
         Assert.True(IsIn(goblin, StateType.Idle));
         Assert.Equal(hp, knight.HP.Value);
 
+        // A monster within reach along x but off the knight's line along z walks to it and hits.
+        Character orc = Monster("Orc", 520, true);
+        orc.transform.position = new Vector3(520, 0, 375);
+        Host.Run(8f);
+        Assert.True(knight.HP.Value < hp);
+
         // World.SetState puts every character of a layer into a state.
         World.Instance.SetState("Hostile", StateGroupType.Character, StateType.SpecialDamaged);
         Assert.True(IsIn(goblin, StateType.SpecialDamaged));
