@@ -260,7 +260,8 @@ public class StageTests : GameTest
 	[Fact]
 	public void TopStageEndsWithTheDevilFaceAndRestarts()
 	{
-		Play(31);
+		Play(100);
+		Assert.Equal("Tower 1", Message("effect_self_stagestart_message"));
 		ClearStage();
 		Host.Run(14f);
 		Transform face = GameObject.Find("EndingScene(Clone)").transform.FindChild("objobjdefault");
