@@ -186,6 +186,10 @@ public class StageTests : GameTest
 		Assert.Equal(31, Save.Stage.Value);
 		Assert.Equal(cubic + 3, Save.Cubic.Value);
 		Assert.Contains("market://details?id=com.example.game", Host.OpenedUrls);
+		// Its cancel answer leads on too.
+		Save.Stage.Value = 30;
+		m_play.GoToGameLobbyForReviewCancel();
+		Assert.Equal(31, Save.Stage.Value);
 
 		Save.Stage.Value = 30;
 		Save.ClearCount.Value = 1;
