@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Prologue stage: builds the knight with a fixed starter set, runs stage 101, and when he dies
-/// or clears it (the stage's clear event) plays the arrest scene and rewrites the save to a fresh start before moving on to normal play.
+/// or clears it (the stage's clear event) plays the arrest scene and rewrites the save to a fresh
+/// start before moving on to normal play.
 /// </summary>
 public class GamePrologue : GamePlay
 {

@@ -7,15 +7,18 @@ namespace UnityEngine
 
 		public void Invoke(string methodName, float time) { Scene.s_invokes.Add(new Scene.Invoked(this, methodName, Time.time + time)); }
 
+		/// <summary>Runs Start once, before the first Update.</summary>
+		internal void StartOnce()
+		{
+			if (m_started) return;
+			m_started = true;
+			Scene.Call(this, "Start");
+		}
+
 		internal override void Tick()
 		{
-			if (!m_started)
-			{
-				m_started = true;
-				Scene.Call(this, "Start");
-				if (!m_isEnabledNow) return;
-			}
-			Scene.Call(this, "Update");
+			StartOnce();
+			if (m_isEnabledNow) Scene.Call(this, "Update");
 		}
 	}
 }

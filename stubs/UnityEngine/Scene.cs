@@ -99,11 +99,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in s_objects.ToArray())
 				foreach (Component c in go.m_components.ToArray())
-					if (c is MonoBehaviour && ((Behaviour)c).m_isEnabledNow && !c.m_destroyed && !((MonoBehaviour)c).m_started)
-					{
-						((MonoBehaviour)c).m_started = true;
-						Call(c, "Start");
-					}
+					if (c is MonoBehaviour && ((Behaviour)c).m_isEnabledNow && !c.m_destroyed) ((MonoBehaviour)c).StartOnce();
 			foreach (GameObject go in s_objects.ToArray())
 				foreach (Component c in go.m_components.ToArray())
 					if (c is Behaviour && ((Behaviour)c).m_isEnabledNow && !c.m_destroyed) c.Tick();
