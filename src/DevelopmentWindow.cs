@@ -200,6 +200,7 @@ public class DevelopmentWindow : MonoBehaviour
 
         // Pause Wave 버튼 제작
         m_isPauseWave = GUI.Toggle(new Rect(240f, currentPositionY, 250f, 45f), m_isPauseWave, "Pause Wave");
+        m_gamePlay.m_stageManager.IsPauseWave = m_isPauseWave;
         currentPositionY += 45;        
 
         GUI.EndGroup();

@@ -16,6 +16,7 @@ public class StageManager : MonoBehaviour
     private int             m_maxMonsterCount;
     private bool            m_isClear;
     private bool            m_dropGold = true;
+    private bool            m_isPauseWave;
     private List<Character> m_monsters = new List<Character>();
 
     public int StageNumber
@@ -61,6 +62,16 @@ public class StageManager : MonoBehaviour
     {
         get { return m_dropGold; }
         set { m_dropGold = value; }
+    }
+
+    /// <summary>
+    /// While set (the development window's "Pause Wave"), no next wave or boss comes and the stage
+    /// does not clear.
+    /// </summary>
+    public bool IsPauseWave
+    {
+        get { return m_isPauseWave; }
+        set { m_isPauseWave = value; }
     }
 
     /// <summary>
@@ -114,7 +125,7 @@ public class StageManager : MonoBehaviour
         m_player.SaveProperty.PlayTime.Value += Time.deltaTime;
 
         m_monsters.RemoveAll(rhs => null == rhs || false == rhs.gameObject.active);
-        if (0 < m_monsters.Count)
+        if (0 < m_monsters.Count || m_isPauseWave)
         {
             return;
         }

@@ -443,12 +443,23 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
-	public void DevelopmentWindowReloadsStagesSpawnsAndEquips()
+	public void DevelopmentWindowPausesWavesReloadsStagesSpawnsAndEquips()
 	{
 		Play(2);
 		DevelopmentWindow window = new GameObject("Debug").AddComponent<DevelopmentWindow>();
 		Host.Step();
 		Assert.Contains("TotalWave : 2   CurrentWave : 1", Host.Labels);
+
+		// "Pause Wave" holds the next wave back until it is turned off again.
+		Host.Click("Pause Wave");
+		KillWave();
+		Assert.Empty(Monsters());
+		Assert.Contains("TotalWave : 2   CurrentWave : 1", Host.Labels);
+		Host.Click("Pause Wave");
+		Host.Step();
+		Host.Step();
+		Assert.Contains("TotalWave : 2   CurrentWave : 2", Host.Labels);
+		Assert.NotEmpty(Monsters());
 
 		// The monster list starts on "None": Generate adds nothing.
 		int count = Monsters().Count;

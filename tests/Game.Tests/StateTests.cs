@@ -337,14 +337,18 @@ public class StateTests : GameTest
 		Back();
 		Assert.Same(box, main.m_quitMessageBox);
 
-		// Its cancel button closes it and the next back key opens a new one; its quit button quits the game.
+		// Its cancel button closes it and the next back key opens a new one; its quit button saves
+		// the game and quits. A cleared stage is kept in memory until a save point.
 		MakeInputDevices();
 		Tap(520f, 200f);
 		Assert.True(null == main.m_quitMessageBox);
+		int stage = main.SaveProperty.Stage.Value;
+		main.SaveProperty.Stage.Value += 1;
 		Back();
 		Assert.True(null != main.m_quitMessageBox);
 		Tap(260f, 200f);
 		Assert.True(Host.HasQuit);
+		Assert.Equal(stage + 1, Saved().Stage.Value);
 	}
 
 	[Fact]
