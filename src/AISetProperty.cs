@@ -46,9 +46,9 @@ public class AISetProperty : BaseProperty
         // null src throws before the split.
         string[] dataString = src.Split(',');
         data.name = dataString[0];
-        // float.Parse uses the current culture. In a culture with a comma decimal separator, "0.3"
-        // fails or parses differently. Any text after a second comma is ignored.
-        data.probablity = float.Parse(dataString[1]);
+        // The probability is read in the invariant culture, so "0.3" is 0.3 whatever the device's
+        // decimal separator. Any text after a second comma is ignored.
+        data.probablity = float.Parse(dataString[1], System.Globalization.CultureInfo.InvariantCulture);
     }
 
 

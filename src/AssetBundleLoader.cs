@@ -17,7 +17,8 @@ public class AssetBundleLoader
 
 	~AssetBundleLoader()
 	{
-		m_www.assetBundle.Unload(true);
+		if(m_www != null && m_www.assetBundle != null)
+			m_www.assetBundle.Unload(true);
 	}
 	
 	public bool IsDone 	{ get { return m_isDone; } }

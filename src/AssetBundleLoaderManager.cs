@@ -12,7 +12,7 @@ public class AssetBundleLoaderManager
 	
 	public static bool IsExistLoadingResource
 	{
-		get { return (s_reserveList.Count == 0 && s_processingList.Count == 0); }
+		get { return (s_reserveList.Count != 0 || s_processingList.Count != 0); }
 	}
 	
 	// Methods for resource loading

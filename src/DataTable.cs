@@ -48,6 +48,7 @@ public class DataTable
 		// The deserialized object is discarded, so each table type is expected to register its
 		// rows itself during deserialization.
 		xmlReader.Deserialize(xmlCryptoStreamReader);
+		xmlCryptoStreamReader.Close();
 	}
 
     /// <summary>

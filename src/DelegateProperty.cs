@@ -46,7 +46,7 @@ public class DelegateProperty<T>
 			callbacks += callback;
 		}
 
-		callbacks(propertyValue);
+		callback(propertyValue);
 	}
 
 	public void RemoveCallback(ValueCallback<T> callback)

@@ -153,7 +153,9 @@ public class DevelopmentWindow : MonoBehaviour
         {
             m_main.SaveProperty.Stage.Value = (int)m_debugStageNumber;
             m_main.GoToGameReload();
-            // Returns at once because the reload may destroy the objects this method still uses.
+            // Closes the group and returns at once because the reload may destroy the objects this
+            // method still uses.
+            GUI.EndGroup();
             return;			// "Goto" 함수 호출 이후에는 모든 인스턴스가 소실될 수 있으므로 곧바로 Return
         }
 

@@ -111,6 +111,10 @@ public class Effect : MonoBehaviour {
         EffectElement element = m_effectList.Find((EffectElement rhs) => { return rhs.name == effectName; });
         if (null == element) return;
 
+        // A stopped element leaves the list and no longer reports, so a later stop finds the newer
+        // instance and the destroy count in Update still matches.
+        m_effectList.Remove(element);
+        element.Owner = null;
         element.Destroy();
 
         return;

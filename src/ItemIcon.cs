@@ -56,10 +56,10 @@ public class ItemIcon : MonoBehaviour
     
     private void SetPrice(int price)
     {
-        // A zero price clears the level box, not the price box. Awake calls this with 0.
+        // A zero price clears the price box. Awake calls this with 0.
         if(price == 0)
         {
-            m_levelTextBox.SetText(string.Empty);
+            m_priceTextBox.SetText(string.Empty);
         }
         else
         {
@@ -139,8 +139,9 @@ public class ItemIcon : MonoBehaviour
     {
         GameObject prefab = ResourceManager.Instance.RetrieveUI(m_disableImageName);
         
-        // Each call creates a new overlay and overwrites the field, so repeated calls leave
-        // earlier overlays in the scene.
+        // Each call creates a new overlay in place of any earlier one.
+        if(null != m_disableImage)
+            Destroy(m_disableImage);
         m_disableImage = Instantiate(prefab) as GameObject;
         
         Vector3 position = m_disableImage.transform.localPosition;

@@ -236,13 +236,10 @@ public abstract class ItemSlot : MonoBehaviour
 
     public void SetPageByItemID(int itemID)
     {
-        // This returns early when already on the last page, so the call does nothing on a
-        // single-page list.
-        if(m_currentPage >= m_maxPage)
+        // This returns early on a single-page list, whose only page is already shown.
+        if(m_maxPage <= 1)
             return;
             
-        HideCurrentPage();
-        
         int index = -1;
                 
         foreach(ItemIcon icon in m_itemIcons)
@@ -257,6 +254,8 @@ public abstract class ItemSlot : MonoBehaviour
         if(index == -1)
             return;
             
+        HideCurrentPage();
+        
         // The page is derived from the icon's position in the sorted list. For example, index 6 at
         // 6 per page gives page 2.
         m_currentPage = index / (m_column * m_row) + 1;

@@ -109,13 +109,13 @@ public class WeaponSlot : ItemSlot
         }
 
         // Dropping on an icon replaces that slot's weapon; dropping elsewhere, such as on a free
-        // slot's mark, appends, up to four weapons.
+        // slot's mark, appends, up to the unlocked slot count.
         ItemIcon toItemIcon = null == to ? null : to.transform.parent.GetComponent<ItemIcon> ();
         if (null != toItemIcon) {
             DelegateIntCryptoProperty toCheckJobSlot = m_main.SaveProperty.WeaponsInSlot.Find (rhs => rhs.Value == toItemIcon.Property.ID);
             toCheckJobSlot.Value = itemProperty.ID;
         } else {
-            if (4 == m_main.SaveProperty.WeaponsInSlot.Count) {
+            if (m_main.SaveProperty.WeaponSlotCount.Value <= m_main.SaveProperty.WeaponsInSlot.Count) {
                 return;
             }
             m_main.SaveProperty.AddWeaponInSlotByID (itemProperty.ID);

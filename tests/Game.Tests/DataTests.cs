@@ -133,6 +133,13 @@ public class DataTests : GameTest
         Assert.Equal(10, set.GetBehaviorList().Length);
         Assert.Throws<IndexOutOfRangeException>(() => set.Behavior2 = "Attack");
 
+        // A comma decimal separator on the device leaves the probability as written.
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        set.Behavior3 = "Wait,0.5";
+        System.Globalization.CultureInfo.CurrentCulture = culture;
+        Assert.Equal(0.5f, set.GetBehaviorList()[2].probablity);
+
         // Body "None" is skipped and Hand is never read.
         Assert.Equal(new[] { 1, 60, 9 }, Table<EquipSlotSet>.GetProperty("KnightSet1").GetEquipments());
         Assert.Equal(new[] { "None", "Helmet1", "Axe1", "Chest1", "Sword1" }, new DataTable().GetEquipSlotSet(1));

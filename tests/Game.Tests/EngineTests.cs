@@ -58,6 +58,12 @@ public class EngineTests : GameTest
 		Assert.Null(knight.Find("Knight_particle_01"));
 		Assert.Null(knight.Find("Knight_trail_01"));
 		Assert.NotNull(knight.Find("Knight_object_01"));
+
+		// Played and stopped again: the second stop reaches the new element.
+		effect.PlayParticle("01");
+		effect.StopParticle("01");
+		Host.Step();
+		Assert.Null(knight.Find("Knight_particle_01"));
 	}
 
 	[Fact]
@@ -76,6 +82,10 @@ public class EngineTests : GameTest
 	{
 		Effect effect = KnightEffect(1);
 		GameObject knight = effect.gameObject;
+		// An element stopped before is no longer waited for.
+		effect.PlayParticle("01");
+		effect.StopParticle("01");
+		Host.Step();
 		effect.PlayObjectEffect("01");
 		effect.PlayTrail("01");
 
@@ -292,13 +302,24 @@ public class EngineTests : GameTest
 
 		AssetBundleLoaderManager.Update();
 		Assert.Empty(loaded);
-		Assert.False(AssetBundleLoaderManager.IsExistLoadingResource);
+		Assert.True(AssetBundleLoaderManager.IsExistLoadingResource);
 		AssetBundleLoaderManager.Update();
 		Assert.Equal(5, loaded.Count);
 		AssetBundleLoaderManager.Update();
 		Assert.Equal(7, loaded.Count);
 		Assert.Contains(keys[6] + "=asset 6", loaded);
-		Assert.True(AssetBundleLoaderManager.IsExistLoadingResource);
+		Assert.False(AssetBundleLoaderManager.IsExistLoadingResource);
 		Assert.Contains("Resource Key isn't exist", Host.Log);
+
+		// A loader that never started is collected without failing.
+		Reserve();
+		System.GC.Collect();
+		System.GC.WaitForPendingFinalizers();
+	}
+
+	[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+	static void Reserve()
+	{
+		new AssetBundleLoader("never started", null);
 	}
 }

@@ -296,6 +296,10 @@ public class ShopTests : GameTest
 		inventory.SetPageByItemID(57);
 		Assert.Equal(2, inventory.CurrentPage);
 		Assert.False(Icon(inventory, 1).gameObject.active);
+		// From the last page back to an earlier one.
+		inventory.SetPageByItemID(1);
+		Assert.Equal(1, inventory.CurrentPage);
+		Assert.True(Icon(inventory, 1).gameObject.active);
 	}
 
 	[Fact]
