@@ -76,13 +76,13 @@ public class ArenaSaveProperty
         string workingDir = Application.dataPath;
         // Outside Android the file goes to a Documents folder beside the parent of the data
         // folder.
-        string path2 = workingDir.Substring(0, workingDir.LastIndexOf("/")) + "/../Documents/";
-        if (!System.IO.Directory.Exists(path2))
+        string documentsPath = workingDir.Substring(0, workingDir.LastIndexOf("/")) + "/../Documents/";
+        if (!System.IO.Directory.Exists(documentsPath))
         {
-            System.IO.Directory.CreateDirectory(path2);
+            System.IO.Directory.CreateDirectory(documentsPath);
         }
 
-        return path2 + nameToSave;
+        return documentsPath + nameToSave;
     }
 
 
@@ -203,8 +203,8 @@ public class ArenaSaveProperty
         byte[] key = SaveProperty.GetKeyByCustumString( Weldato.Security.DeviceID );
         byte[] IV = new Guid( Weldato.Security.DefaultIV ).ToByteArray();
         
-        StreamReader sw = Weldato.Stream.CreateCryptoStreamReader( filename, key, IV, FileMode.Open );
-        XmlTextReader reader = new XmlTextReader(sw);
+        StreamReader sr = Weldato.Stream.CreateCryptoStreamReader( filename, key, IV, FileMode.Open );
+        XmlTextReader reader = new XmlTextReader(sr);
         // No external entities or DTDs are fetched while parsing.
         reader.XmlResolver = null;
 

@@ -69,8 +69,8 @@ public class GamePrologue : GamePlay
 		
         // State Controller with virtual Input
         StateController stateController = player.GetComponentInChildren<StateController>();
-        GameObject VirtualInput1 = GameObject.Find("PlayerInput1");
-        VirtualInput virtualInput = VirtualInput1.GetComponent<VirtualInput>();
+        GameObject playerInput1 = GameObject.Find("PlayerInput1");
+        VirtualInput virtualInput = playerInput1.GetComponent<VirtualInput>();
         stateController.ConnectToVirtualInput(virtualInput);
 
 

@@ -97,8 +97,8 @@ public class LoDPacketProcessor : IPacketProcessor
 
 		if (null == m_rankingBoardObject)
 		{
-			GameObject ready = ResourceManager.Instance.RetrieveUI("RankingBoard");
-			m_rankingBoardObject = GameObject.Instantiate(ready) as GameObject;
+			GameObject rankingBoardPrefab = ResourceManager.Instance.RetrieveUI("RankingBoard");
+			m_rankingBoardObject = GameObject.Instantiate(rankingBoardPrefab) as GameObject;
 			GameObject hud = GameObject.Find("HUD");
 			Vector3 pos = m_rankingBoardObject.transform.localPosition;
 			m_rankingBoardObject.transform.parent = hud.transform;

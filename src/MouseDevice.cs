@@ -19,15 +19,15 @@ public class MouseDevice : InputDevice
 	protected void OnLeftBtnDown() {
 		// Touchables are sorted by ascending z just before this runs, so Find returns the hit with
 		// the lowest z.
-		Touchable taregtTouchable = Touchable.Touchables.Find( (rhs) => { return rhs.HitTest(m_touchResult); } );
-		if(null == taregtTouchable) return;
+		Touchable targetTouchable = Touchable.Touchables.Find( (rhs) => { return rhs.HitTest(m_touchResult); } );
+		if(null == targetTouchable) return;
 		
 		// The first press only records the target and restarts the timer. A second press on the
 		// same target before Update clears m_lastTouchable fires DblTouch before TouchBegin.
 		if(null == m_lastTouchable) {
-			m_lastTouchable = taregtTouchable;
+			m_lastTouchable = targetTouchable;
 			m_dblTouchTime = DblTouchTime;
-		} else if(m_lastTouchable == taregtTouchable) {
+		} else if(m_lastTouchable == targetTouchable) {
 			m_lastTouchable.DblTouch(m_touchResult);
 		}
 
@@ -35,9 +35,9 @@ public class MouseDevice : InputDevice
 		// until the next press.
 		m_touchResult.m_beginPos = m_touchResult.m_currentPos;
 
-		taregtTouchable.TouchBegin(m_touchResult);
+		targetTouchable.TouchBegin(m_touchResult);
 		
-		m_touchResult.m_beganTouchable = taregtTouchable;
+		m_touchResult.m_beganTouchable = targetTouchable;
 	}
 	
 	protected void OnLeftBtnUp() {

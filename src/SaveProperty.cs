@@ -152,12 +152,12 @@ public class SaveProperty
         }
 
         string workingDir = Application.dataPath;
-        string path2 = workingDir.Substring(0, workingDir.LastIndexOf("/")) + "/../Documents/";
-        if (!Directory.Exists(path2))
+        string documentsPath = workingDir.Substring(0, workingDir.LastIndexOf("/")) + "/../Documents/";
+        if (!Directory.Exists(documentsPath))
         {
-            Directory.CreateDirectory(path2);
+            Directory.CreateDirectory(documentsPath);
         }
-        return path2 + nameToSave;
+        return documentsPath + nameToSave;
     }
 
     /// <summary>

@@ -12,8 +12,8 @@ public class TriggerMotionUniform : TriggerMotion
 
     public override void Move ()
     {
-        Vector3 delta = m_trigger.position;
-        delta += m_velocity * Time.deltaTime;
-        m_trigger.position = delta;
+        Vector3 position = m_trigger.position;
+        position += m_velocity * Time.deltaTime;
+        m_trigger.position = position;
     }
 }

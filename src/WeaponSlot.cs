@@ -112,8 +112,8 @@ public class WeaponSlot : ItemSlot
         // slot's mark, appends, up to the unlocked slot count.
         ItemIcon toItemIcon = null == to ? null : to.transform.parent.GetComponent<ItemIcon> ();
         if (null != toItemIcon) {
-            DelegateIntCryptoProperty toCheckJobSlot = m_main.SaveProperty.WeaponsInSlot.Find (rhs => rhs.Value == toItemIcon.Property.ID);
-            toCheckJobSlot.Value = itemProperty.ID;
+            DelegateIntCryptoProperty toSlot = m_main.SaveProperty.WeaponsInSlot.Find (rhs => rhs.Value == toItemIcon.Property.ID);
+            toSlot.Value = itemProperty.ID;
         } else {
             if (m_main.SaveProperty.WeaponSlotCount.Value <= m_main.SaveProperty.WeaponsInSlot.Count) {
                 return;

@@ -20,21 +20,21 @@ namespace Weldato
 		public static void RC4EnCode(byte[] src, int startIndex, int count, byte[] key)
 		{
 			//s-box初始化运算
-			RC4 rijindel = new RC4();
+			RC4 rc4 = new RC4();
 
             int keyLen = key.Length;
 			for (int i = 0; i < 256; i++)
 			{
-				rijindel.key[i] = key[i % keyLen];
-				rijindel.box[i] = Convert.ToByte(i);
+				rc4.key[i] = key[i % keyLen];
+				rc4.box[i] = Convert.ToByte(i);
 			}
 
 			//正式初始化s-box
 			int j = 0;
 			for (int i = 0; i < 256; i++)
 			{
-				j = (j + rijindel.box[i] + rijindel.key[i]) % 256;
-				Swap(ref rijindel.box[i], ref rijindel.box[j]);
+				j = (j + rc4.box[i] + rc4.key[i]) % 256;
+				Swap(ref rc4.box[i], ref rc4.box[j]);
 			}
 
 			//s-box加密/解密运算
@@ -45,11 +45,11 @@ namespace Weldato
 			for (int i = startIndex; i < startIndex + count; i++)
 			{
 				a = (a + 1) % 256;
-				b = (b + rijindel.box[a]) % 256;
+				b = (b + rc4.box[a]) % 256;
 
-				Swap(ref rijindel.box[a], ref rijindel.box[b]);
+				Swap(ref rc4.box[a], ref rc4.box[b]);
 
-				k = rijindel.box[(rijindel.box[a] + rijindel.box[b]) % 256];
+				k = rc4.box[(rc4.box[a] + rc4.box[b]) % 256];
 				//加密
 				{
 					src[i] = (byte)(src[i] ^ k);
