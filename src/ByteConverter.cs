@@ -58,8 +58,7 @@ public class ByteConverter
         List<byte> bytes = new List<byte>();
         foreach (char c in value)
         {
-            byte[] numArray = BitConverter.GetBytes(c);
-            bytes.AddRange(numArray);
+            bytes.AddRange(BitConverter.GetBytes(c));
         }
 
         return bytes.ToArray();

@@ -27,10 +27,8 @@ public class Client : MonoBehaviour {
     void Awake ()
     {
         Main main = GetComponent<Main>();
-        LoDPacketProcessor lodPacketProcessor = new LoDPacketProcessor(main);
-	    GameServer.ClientNetService.PacketParser.PacketProcessor = lodPacketProcessor;
-        LoDPacketProcessor lodPacketProcessor2 = new LoDPacketProcessor(main);
-        PayServer.ClientNetService.PacketParser.PacketProcessor = lodPacketProcessor2;
+	    GameServer.ClientNetService.PacketParser.PacketProcessor = new LoDPacketProcessor(main);
+        PayServer.ClientNetService.PacketParser.PacketProcessor = new LoDPacketProcessor(main);
     }
 
     void Update ()

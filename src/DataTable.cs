@@ -32,7 +32,7 @@ public class DataTable
 
         // The decrypted key text must hold at least 64 characters, because Substring(32, 32) below
         // throws on anything shorter.
-        string cryptoKey = keyCryptoStreamReader.ReadToEnd() as string;
+        string cryptoKey = keyCryptoStreamReader.ReadToEnd();
         keyCryptoStreamReader.Close();
 
         // Characters 0 to 31 become the data key and 32 to 63 the IV, each read as a 32-digit Guid

@@ -27,8 +27,6 @@ public class GamePrologue : GamePlay
 			m_main = m_gameApplication.GetComponent<Main>();
 		}
 
-		SaveProperty save = m_main.SaveProperty;
-
         m_stageManager = GetComponent<StageManager>();
         m_stageManager.StageNumber = 101;
 		m_stageManager.Initailze();

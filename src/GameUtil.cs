@@ -37,8 +37,7 @@ public class GameUtil
 	public static void SetActiveGameObject(GameObject gameObject, bool isActive)
 	{
 		gameObject.active = isActive;
-		var allChildren = gameObject.transform;
-		foreach (Transform child in allChildren)
+		foreach (Transform child in gameObject.transform)
 		{
 			SetActiveGameObject(child.gameObject, isActive);
 		}

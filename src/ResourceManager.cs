@@ -185,8 +185,7 @@ public class ResourceManager
 			spriteObject.layer = parent.layer;
 		}
 
-		Image spriteClass = spriteObject.GetComponent<Image>();
-		spriteClass.CreateQuad();
+		spriteObject.GetComponent<Image>().CreateQuad();
 
 		return spriteObject;
 	}

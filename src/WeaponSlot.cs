@@ -23,8 +23,7 @@ public class WeaponSlot : ItemSlot
         // Slots below WeaponSlotCount are unlocked, so their lock icons are hidden; m_lockSlot and
         // m_emptySlot must each hold at least WeaponSlotCount entries or indexing throws.
         for (int i = 0; i < slotCount; ++i) {
-            GameObject m_lockIcon = m_lockSlot [i];
-            GameUtil.SetActiveGameObject (m_lockIcon, false);
+            GameUtil.SetActiveGameObject (m_lockSlot [i], false);
             // Weapons fill slots from index zero, so any index past the equipped count shows an
             // empty marker instead of an icon.
             if (i < m_main.SaveProperty.WeaponsInSlot.Count) {
@@ -50,8 +49,7 @@ public class WeaponSlot : ItemSlot
                 m_itemIcons.Add (itemIconScript);
             } else {
                 Debug.Log ("Empty");
-                GameObject m_empty = m_emptySlot [i];
-                GameUtil.SetActiveGameObject (m_empty, true);
+                GameUtil.SetActiveGameObject (m_emptySlot [i], true);
             }
         }
     }
