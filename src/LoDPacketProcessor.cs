@@ -33,13 +33,13 @@ public class LoDPacketProcessor : IPacketProcessor
 
 		switch (packetID)
 		{
-		case -9002:
+		case -PacketID.IDHP_T_LODDEVICECONFIRM:
 			OnReceiveConfirmFail();
 			break;
-		case 9002:
+		case PacketID.IDHP_T_LODDEVICECONFIRM:
 			OnReceiveConfirm();
 			break;
-		case 90:
+		case PacketID.IDHP_T_GETPRIMARY:
 			OnReceiveGetPrimary(payload);
 			break;
 		case 10100:
@@ -61,16 +61,16 @@ public class LoDPacketProcessor : IPacketProcessor
 			OnReceiveSetCubicFail(payload);
 			break;
 		
-		case 1011:
+		case PacketID.IDHP_T_LODGETRANKING:
 			OnReceiveRanking(payload);
 			break;
-		case -1011:
+		case -PacketID.IDHP_T_LODGETRANKING:
 			OnReceiveRankingFail(payload);
 			break;
-		case 1001:
+		case PacketID.IDHP_T_LODSETRANKING:
 			OnReceiveSetRanking();
 			break;
-		case -1001:
+		case -PacketID.IDHP_T_LODSETRANKING:
 			OnReceiveSetRankingFail();
 			break;
 		case 2003:
