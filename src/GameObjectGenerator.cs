@@ -17,7 +17,7 @@ public class GameObjectGenerator
 	/// Parent for restored items. RestoreItem finds or creates it when first needed, and Clear
 	/// drops the reference.
 	/// </summary>
-	private GameObject					s_itemPool;
+	private GameObject					m_itemPool;
 	
 	//////////////////////////////////////////////  Static field property  ///////////////////////////////////////////////
 
@@ -360,7 +360,7 @@ public class GameObjectGenerator
 		s_characterList.Clear();
 		s_itemList.Clear();
 		
-		s_itemPool = null;
+		m_itemPool = null;
 	}
 	
 	//------------------------------------------  Clear ID users  -------------------------------------------//	
@@ -390,46 +390,46 @@ public class GameObjectGenerator
 	{
 		// An existing scene object named ItemPool is reused. Otherwise one is created, and the
 		// pool sits at the origin either way.
-		if( null == s_itemPool )
+		if( null == m_itemPool )
 		{
-			s_itemPool = GameObject.Find ( "ItemPool" );
+			m_itemPool = GameObject.Find ( "ItemPool" );
 			
-			if( null == s_itemPool )
+			if( null == m_itemPool )
 			{
-				s_itemPool  = new GameObject ( "ItemPool" );
+				m_itemPool  = new GameObject ( "ItemPool" );
 			}
 			
 			
-			s_itemPool.transform.position = Vector3.zero;
-			s_itemPool.transform.rotation = Quaternion.identity;
+			m_itemPool.transform.position = Vector3.zero;
+			m_itemPool.transform.rotation = Quaternion.identity;
 		}
 		
 		// The item is reparented and deactivated, so the next request for the same ID can reuse
 		// it.
-		item.transform.parent = s_itemPool.transform;
+		item.transform.parent = m_itemPool.transform;
 		GameUtil.SetActiveGameObject ( item.gameObject, false );	
 	}	
 	
 	public void RestoreItem( Item[] items )
 	{
-		if( null == s_itemPool )
+		if( null == m_itemPool )
 		{
-			s_itemPool = GameObject.Find ( "ItemPool" );
+			m_itemPool = GameObject.Find ( "ItemPool" );
 			
-			if( null == s_itemPool )
+			if( null == m_itemPool )
 			{
-				s_itemPool  = new GameObject ( "ItemPool" );
+				m_itemPool  = new GameObject ( "ItemPool" );
 			}
 			
 			
-			s_itemPool.transform.position = Vector3.zero;
-			s_itemPool.transform.rotation = Quaternion.identity;
+			m_itemPool.transform.position = Vector3.zero;
+			m_itemPool.transform.rotation = Quaternion.identity;
 		}
 
 		for( int i = 0; i < items.Length; ++i )
 		{
 			Item item = items[i];
-			item.transform.parent = s_itemPool.transform;
+			item.transform.parent = m_itemPool.transform;
 			GameUtil.SetActiveGameObject ( item.gameObject, false );
 		}
 	}	
