@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 2: effects, animation control, virtual input and asset bundle loading, run by the engine stand-in.
+/// Effects, animation control, virtual input and asset bundle loading, run by the engine stand-in.
 /// </summary>
 public class EngineTests : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7: the shop screen, built as its scene would on the loaded save: buying, consumables,
+/// The shop screen, built as its scene would on the loaded save: buying, consumables,
 /// armour, inventory paging, weapon slots, slot unlocking and the message boxes.
 /// </summary>
 public class ShopTests : GameTest

@@ -7,7 +7,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 8: tower stages, the opening event, the prologue, the arena lobby, the arena and the
+/// Tower stages, the opening event, the prologue, the arena lobby, the arena and the
 /// development window. The levels are built as their scenes hold them when the game loads them.
 /// </summary>
 public class StageTests : GameTest

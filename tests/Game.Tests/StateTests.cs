@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 4: the start, the menu, lobby and options screens, quitting, touch input and the disablers.
+/// The start, the menu, lobby and options screens, quitting, touch input and the disablers.
 /// </summary>
 public class StateTests : GameTest
 {
